@@ -1,0 +1,8 @@
+namespace SyroLix.Interfaces
+{
+    public interface IStatusBarStyleManager
+    {
+        void SetColoredStatusBar(string hexColor);
+        void SetWhiteStatusBar();
+    }
+}

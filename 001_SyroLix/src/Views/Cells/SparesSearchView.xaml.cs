@@ -1,0 +1,22 @@
+using System.Net.Http.Headers;
+using System.Reactive;
+using SyroLix.ViewModels.Cells.SparesAndAccessories;
+using SyroLix.ViewModels.Page;
+using ReactiveUI;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SyroLix.Views.Cells
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class SparesSearchView : ContentView
+	{
+        /// <summary>
+        /// All behavior is bound in XAML to whatever BindingContext this view inherits.
+        /// </summary>
+        public SparesSearchView()
+		{
+			InitializeComponent ();
+        }
+	}
+}

@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SyroLix.Views.Controls
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class RackEntry: BasePlainEntry
+	{
+		public RackEntry ()
+		{
+            InitializeComponent();
+
+			// entry exists only after InitializeComponent, so aat is set here.
+			aat = entry;
+		} // RackEntry
+	} // RackEntry
+} // SyroLix.Views.Controls

@@ -1,0 +1,12 @@
+using SyroLix.Services.Interface;
+using SyroLix.Views.Base;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SyroLix.Views.Pages.Cars.Templates
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SSITemplate : ContentView
+    {
+    }
+}
