@@ -1,11 +1,6 @@
 namespace Refit.Implementation;
 
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-[global::System.Diagnostics.DebuggerNonUserCode]
-[global::SyroLixRefitInternalGenerated.Preserve]
-[global::System.Reflection.Obfuscation(Exclude=true)]
-[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-internal static partial class Generated
+internal static partial class GeneratedSyroLix
 {
     /// <inheritdoc />
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -5,7 +5,7 @@ namespace Refit.Implementation;
 [global::SyroLixRefitInternalGenerated.Preserve]
 [global::System.Reflection.Obfuscation(Exclude=true)]
 [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-internal static partial class Generated
+internal static partial class GeneratedSyroLix
 {
     /// <inheritdoc />
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
