@@ -45,7 +45,7 @@ namespace SyroLix
             // Set Refit global settings.
             var refitSettings = new RefitSettings
             {
-                AuthorizationHeaderValueGetter = () => userManager.AccessTokenObservable.Take(1).ToTask(),
+                AuthorizationHeaderValueGetter = async (req, ct) => await userManager.AccessTokenObservable.Take(1).ToTask(),
                 ContentSerializer = new SystemTextJsonContentSerializer(App.JsonSettings)
             };
 

@@ -4,8 +4,8 @@ namespace SyroLix
 {
     public static class Constants
     {
-        public const string GUEST_BASE_HOST = "https://auth.backend.example";
-        public const string BASE_HOST = "https://pro.api.prod.backend.example";
+        public static readonly string GUEST_BASE_HOST = Environment.GetEnvironmentVariable("SYROLIX_GUEST_BASE_HOST") ?? "https://auth.backend.example";
+        public static readonly string BASE_HOST = Environment.GetEnvironmentVariable("SYROLIX_BASE_HOST") ?? "https://pro.api.prod.backend.example";
 
         public const string PERSONAL_DATA_FILENAME = "personal_data.html";
 
