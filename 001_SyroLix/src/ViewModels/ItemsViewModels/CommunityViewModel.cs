@@ -6,7 +6,6 @@ using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Button = UILibrary.Button;
 
 namespace SyroLix.ViewModels.ItemsViewModels
 {

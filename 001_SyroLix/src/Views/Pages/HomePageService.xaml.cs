@@ -1,5 +1,4 @@
 using System;
-using UILibrary.CustomViews;
 using SyroLix.Constants;
 using fBleProtocol;
 using SyroLix.ViewModels.PagesViewModels;

@@ -1,5 +1,4 @@
 using SyroLix.ViewModels.PagesViewModels;
-using UILibrary.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
