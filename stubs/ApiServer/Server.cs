@@ -10,7 +10,6 @@ using System.Net;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
-using System.Text.Unicode;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -37,7 +36,7 @@ namespace ApiServer
             public double D(string key) => double.Parse(S(key), CultureInfo.InvariantCulture);
         }
 
-        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.Create(UnicodeRanges.All) };
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
         static readonly string[] Verbs = { "GET", "POST" };
 
         readonly State _state = new State();
@@ -200,7 +199,7 @@ namespace ApiServer
                 var d = c.User.Dealer;
                 return State.Contacts(d.descr, d.city, d.address, d.Phone, d.Email, d.Url, d.Worktime, d.Lat, d.Lon);
             });
-            Map("GetDistributorContacts", Access.Guest, c => State.Contacts("SyroLix Россия", "Москва", "Ленинградский пр., 1", "+78000000000",
+            Map("GetDistributorContacts", Access.Guest, c => State.Contacts("Официальный дистрибьютор", "Москва", "Ленинградский пр., 1", "+78000000000",
                 "info@distributor.example", "https://distributor.example", "Круглосуточно", 55.79, 37.53));
             Map("ChangeDealer", Access.Write, c =>
             {
@@ -348,7 +347,7 @@ namespace ApiServer
                 bool additional = c.B("withAdditionalService");
                 var ops = s.Operations.Where(o => 100 + o.Family == c.I("serviceBookId") && column > 0 && column % o.Every == 0 && (additional || !o.Additional)).ToList();
                 if (ops.Count == 0) return Status(404);
-                return new { workTime = ops.Sum(o => o.Hours), price = ops.Sum(o => o.Price), operationGroupInfoList = ops.GroupBy(o => (o.GroupId, o.Group)).Select(g => new {
+                return new { workTime = Math.Round(ops.Sum(o => o.Hours), 2), price = Math.Round(ops.Sum(o => o.Price), 2), operationGroupInfoList = ops.GroupBy(o => (o.GroupId, o.Group)).Select(g => new {
                     operationGroupId = g.Key.GroupId, descr = g.Key.Group, operationInfoList = g.Select(o => new { operationGroupId = o.GroupId, operationId = o.Id, descr = o.Descr, notes = o.Notes }).ToList() }).ToList() };
             });
 

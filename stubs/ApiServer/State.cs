@@ -332,7 +332,7 @@ namespace ApiServer
 
         public static object ThreadInfo(Thread t) =>
             new { feedbackId = t.Id, feedbackTypeDescr = t.Type, feedbackReasonDescr = t.Reason, dealerDescr = t.Dealer.descr, statusId = t.StatusId, statusDescr = t.Status,
-                documentDate = t.Date, brandDescr = "SyroLix", modelDescr = t.Car?.CarDescr, versionDescr = t.Car?.ProductionYear, vinNumber = t.Car?.vinNumber,
+                documentDate = t.Date, brandDescr = t.Car?.CarDescr.Split(' ')[0], modelDescr = t.Car?.CarDescr, versionDescr = t.Car?.ProductionYear, vinNumber = t.Car?.vinNumber,
                 licensePlate = t.Car?.LicencePlate, hasNewMessages = t.Messages.Any(m => m.isDealer && m.isNewMessage), messagesCount = t.Messages.Count,
                 messageText = t.Messages[0].descr, messageNotes = t.Messages[^1].descr, FeedbackDirectionDescr = t.Direction, MainFeedbackTypeDescr = t.Type,
                 SubFeedbackReasonDescr = t.Reason };
