@@ -10,6 +10,7 @@ using System.Net;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -17,6 +18,7 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace ApiServer
@@ -34,6 +36,13 @@ namespace ApiServer
             public int? N(string key) => S(key) == "" ? null : I(key);
             public bool B(string key) => bool.Parse(S(key));
             public double D(string key) => double.Parse(S(key), CultureInfo.InvariantCulture);
+        }
+
+        // Leaves Ctrl+C and SIGTERM to the process that hosts the server.
+        sealed class NoLifetime : IHostLifetime
+        {
+            public Task WaitForStartAsync(CancellationToken token) => Task.CompletedTask;
+            public Task StopAsync(CancellationToken token) => Task.CompletedTask;
         }
 
         static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
@@ -60,6 +69,7 @@ namespace ApiServer
             var server = new Server();
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
+            builder.Services.AddSingleton<IHostLifetime, NoLifetime>();
             builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, 0));
             server._app = builder.Build();
             server.MapRoutes();
