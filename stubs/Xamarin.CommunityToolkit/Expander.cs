@@ -14,11 +14,7 @@ namespace Xamarin.CommunityToolkit.UI.Views
             typeof(View), typeof(Expander), propertyChanged: (b, o, n) => ((Expander)b).SetHeader((View)o, (View)n));
 
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content),
-            typeof(View), typeof(Expander), propertyChanged: (b, o, n) =>
-            {
-                ((Expander)b).Children.Remove((View)o);
-                ((Expander)b).ShowContent();
-            });
+            typeof(View), typeof(Expander), propertyChanged: (b, o, n) => ((Expander)b).SetContent((View)o));
 
         public Expander()
         {
@@ -45,11 +41,19 @@ namespace Xamarin.CommunityToolkit.UI.Views
 
         private void SetHeader(View oldHeader, View header)
         {
-            Children.Remove(oldHeader);
+            if (oldHeader != null)
+                Children.Remove(oldHeader);
             if (header == null)
                 return;
             header.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => IsExpanded = !IsExpanded) });
             Children.Insert(0, header);
+        }
+
+        private void SetContent(View oldContent)
+        {
+            if (oldContent != null)
+                Children.Remove(oldContent);
+            ShowContent();
         }
 
         private void ShowContent()
