@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
-using SyroLix.Common.Contracts;
 using SyroLix.Common.Managers;
-using SyroLix.Common.Services;
 using SyroLix.Views;
 using Plugin.FirebasePushNotification;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
-using SearchPage = SyroLix.Views.SearchPage;
 namespace SyroLix
 {
     public partial class App : Application, Splat.IEnableLogger
@@ -75,7 +72,7 @@ namespace SyroLix
                             Device.BeginInvokeOnMainThread(() =>
                             {
                                 Shell.Current.GoToAsync(
-                                    $"{nameof(FullInfoRenovationHistoryPage)}?{nameof(FullInfoRenovationHistoryPage.CurrentRenovationHistoryId)}={dt.Value}");
+                                    $"FullInfoRenovationHistoryPage?CurrentRenovationHistoryId={dt.Value}");
                             });
                         }
                     }
@@ -95,7 +92,7 @@ namespace SyroLix
                             Device.BeginInvokeOnMainThread(() =>
                             {
                                 Shell.Current.GoToAsync(
-                                    $"{nameof(FullInfoRenovationHistoryPage)}?{nameof(FullInfoRenovationHistoryPage.CurrentRenovationHistoryId)}={dt.Value}");
+                                    $"FullInfoRenovationHistoryPage?CurrentRenovationHistoryId={dt.Value}");
                             });
                         }
                     }

@@ -1,7 +1,5 @@
 using SyroLix.Models;
 using static SyroLix.Models.Interactions;
-using SyroLix.Models.RestResponse.CarModels;
-using SyroLix.Models.RestResponse.IndicatorModels;
 using ReactiveUI;
 using System;
 using System.IO;
@@ -36,7 +34,7 @@ namespace SyroLix.Helpers
             return input.ToUpper();
         }
 
-        public static ImageSource ConvertFromBase64String(string imageSourceBase64)
+        public static ImageSource ConvertFromBase64String(this string imageSourceBase64)
         {
             if (string.IsNullOrEmpty(imageSourceBase64))
             {
@@ -51,7 +49,7 @@ namespace SyroLix.Helpers
         }
 
 
-        public static string TryTranslate(string value)
+        public static string TryTranslate(this string value)
         {
             // If the lookup throws, the key itself is returned as the display text.
             try

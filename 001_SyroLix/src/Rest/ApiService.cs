@@ -114,7 +114,7 @@ namespace SyroLix.Rest
 
                 // Выполняем запрос в политиках.
                 var result = await pollyWrap.ExecuteAsync(
-                    operation: async ctx =>
+                    action: async ctx =>
                     {
                         string cacheData = null;
 
@@ -190,7 +190,7 @@ namespace SyroLix.Rest
 
                 // Выполняем запрос в политиках.
                 var result = await pollyWrap.ExecuteAsync(
-                    operation: async ctx =>
+                    action: async ctx =>
                     {
                         return new ApiResponse<string>(await this.GuestApi.GetGuestToken());
                     },
@@ -231,7 +231,7 @@ namespace SyroLix.Rest
 
             // Выполняем запрос в политиках.
             var result = await pollyWrap.ExecuteAsync(
-                operation: async ctx =>
+                action: async ctx =>
                 {
                     return new ApiResponse<AccessTokenResponse>(JsonSerializer.Deserialize<AccessTokenResponse>(await AuthApi.UpdateAccessToken(expiredToken), App.JsonSettings));
                 },

@@ -143,7 +143,7 @@ namespace SyroLix.Common.Managers
                 UpdateClientNotifications(null);
         }
         
-        public void UpdateClientNotifications(ClientNotificationsModel value)
+        public void UpdateClientNotifications(ClientNotificationsModel value = null)
         {
             _clientNotificationsSubject.OnNext(value ?? new ClientNotificationsModel());
         }

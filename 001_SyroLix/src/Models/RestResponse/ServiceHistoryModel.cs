@@ -2,7 +2,6 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using static SyroLix.Constants.Extentions;
 
 namespace SyroLix.Models.RestResponse
 {

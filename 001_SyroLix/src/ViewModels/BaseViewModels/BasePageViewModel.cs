@@ -5,7 +5,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using SyroLix.Common.RxHelpers;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.ViewModels.PopupsViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -40,6 +40,8 @@ namespace SyroLix.ViewModels.BaseViewModels
 
         [ObservableAsProperty]
         public bool IsAuthed { get; }
+
+        protected ObservableAsPropertyHelper<ScreenModeEnum> ScreenModeObservable { get; set; }
 
         #endregion
 

@@ -1,7 +1,6 @@
 using SyroLix.Common.Managers;
 using SyroLix.Models.RestResponse;
 using SyroLix.ViewModels.BaseViewModels;
-using SyroLix.Views.ContentViews;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Disposables;

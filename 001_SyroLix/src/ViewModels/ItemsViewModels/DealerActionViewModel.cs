@@ -8,15 +8,10 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using SyroLix.Helpers;
-using SyroLix.Views.Popup;
 using Rg.Plugins.Popup.Contracts;
 using Xamarin.Forms;
-using SyroLix.Common.PdfParser;
 using SyroLix.ViewModels.BaseViewModels;
-using SyroLix.ViewModels.PopupViewModels;
 using SyroLix.Views;
-using SyroLix.Views.AnimationHelpers;
-using SyroLix.Views.Popup.Startup;
 
 namespace SyroLix.ViewModels.ItemsViewModels
 {

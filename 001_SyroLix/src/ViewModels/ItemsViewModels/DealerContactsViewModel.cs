@@ -1,7 +1,6 @@
 using SyroLix.Helpers;
 using SyroLix.Models;
 using SyroLix.Models.RestResponse.ContactModels;
-using SyroLix.Resources.Localization;
 using SyroLix.ViewModels.PopupsViewModels;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using SyroLix.Helpers;
 using SyroLix.Models;
 using SyroLix.Models.RestResponse.ContactModels;
-using SyroLix.Resources.Localization;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -240,8 +240,8 @@ namespace SyroLix.ViewModels.ItemsViewModels
             // The page expects mode 2 for dealer news and 1 for any other mode. Example: news 15
             // in dealer mode gives "FullInfoNewsPage?CurrentNewsId=15&CurrentNewsMode=2".
             var url = "FullInfoNewsPage" +
-                    $"?{nameof(FullInfoNewsPageViewModel.CurrentNewsId)}={NewsId}" +
-                    $"&{nameof(FullInfoNewsPageViewModel.CurrentNewsMode)}={(_newsMode == NewsMode.Dealer ? 2 : 1)}";
+                    $"?{nameof(PagesViewModels.NewsCardViewModel.CurrentNewsId)}={NewsId}" +
+                    $"&{nameof(PagesViewModels.NewsCardViewModel.CurrentNewsMode)}={(_newsMode == NewsMode.Dealer ? 2 : 1)}";
 
             await Navigate.Handle(url);
         }

@@ -3,9 +3,8 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
-using SyroLix.ViewModels.Pages;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

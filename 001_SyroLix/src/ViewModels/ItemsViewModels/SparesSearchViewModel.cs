@@ -1,11 +1,8 @@
 using Acr.UserDialogs;
 using Ascetic.Validations;
-using SyroLix.Common.Constants;
-using SyroLix.Common.Exceptions;
 using SyroLix.Common.RxHelpers;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse.PartInfoModels;
-using SyroLix.Models.RestResponse.Settings;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.ItemsViewModels.SparesAndAccessories;

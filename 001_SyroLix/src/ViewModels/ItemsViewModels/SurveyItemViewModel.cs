@@ -1,8 +1,5 @@
 using System.Linq;
-using SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse.SurveyModels;
-using SyroLix.Services;
-using SyroLix.Services.Api;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Reactive.Linq;

@@ -1,7 +1,4 @@
-using SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse.SurveyModels;
-using SyroLix.Services;
-using SyroLix.Services.Api;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Reactive.Linq;

@@ -10,7 +10,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using ReactiveUI.XamForms;
 using SyroLix.Common.RxHelpers;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 
 namespace SyroLix.ViewModels.PagesViewModels
 {

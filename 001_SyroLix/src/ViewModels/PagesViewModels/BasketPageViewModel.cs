@@ -1,9 +1,7 @@
-using SyroLix.Common.Extension;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.Models;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
-using SyroLix.Models.RestResponse.MainModels;
 using SyroLix.Models.RestResponse.PartInfoModels;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.BaseViewModels;

@@ -1,16 +1,9 @@
 using Ascetic.Validations;
-using SyroLix.Commons.Api;
-using SyroLix.Commons.Exceptions;
 using SyroLix.Common.Helpers;
-using SyroLix.Common.ReactiveCommands;
-using SyroLix.Common.RxHelpers.ContentState;
+using SyroLix.Common.RxHelpers;
 using SyroLix.Models;
-using SyroLix.Models.Interactions;
-using SyroLix.Models.Requests.ApiRequests;
-using SyroLix.Models.Responses.ApiResponses;
+using static SyroLix.Models.Interactions;
 using SyroLix.ViewModels.BaseViewModels;
-using SyroLix.ViewModels.ItemViewModels;
-using SyroLix.Views.PagesViews;
 using Polly;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

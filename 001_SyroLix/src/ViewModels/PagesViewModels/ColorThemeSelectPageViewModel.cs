@@ -1,4 +1,4 @@
-using SyroLix.Common.RxHelpers.ContentState;
+using SyroLix.Common.RxHelpers;
 using SyroLix.ViewModels.BaseViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

@@ -7,9 +7,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using SyroLix.Common.RxHelpers;
-using SyroLix.Common.Utils;
-using SyroLix.Models.Reports;
-using SyroLix.Models.RestRequest;
 using SyroLix.Models.RestResponse;
 using SyroLix.Models.RestResponse.ContactModels;
 using SyroLix.Rest;
@@ -158,7 +155,7 @@ public class CommunityPageViewModel : BasePageViewModel
     {
         // Requests under the key "GetCommunityInfo" with a count of 3. A failed result becomes
         // null, so the caller can tell an error from a list.
-        var result = await RequestApi(() => _clientApi.GetCommunityList(), "GetCommunityInfo",
+        var result = await RequestApi<CommunityModel[]>(() => _clientApi.GetCommunityList(), "GetCommunityInfo",
             forceUpdate, 3);
         if (result.IsSuccess) return result.Result;
         return null;

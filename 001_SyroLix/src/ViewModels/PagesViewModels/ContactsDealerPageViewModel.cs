@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using SyroLix.Common.RxHelpers;
-using SyroLix.Common.Utils;
 using SyroLix.Models.RestResponse.ContactModels;
 using SyroLix.ViewModels.BaseViewModels;
 using SyroLix.ViewModels.ItemsViewModels;
@@ -85,7 +84,7 @@ public class ContactsDealerPageViewModel : BasePageViewModel
     {
         // Failure returns null so that LoadDealerContent can set the Error state.
         var result =
-            await RequestApi(
+            await RequestApi<ContactsInfoModel>(
                 () => ClientApi.GetDealerContacts(),
                 "GetDealerContacts",
                 forceUpdate, 3);

@@ -5,7 +5,7 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;

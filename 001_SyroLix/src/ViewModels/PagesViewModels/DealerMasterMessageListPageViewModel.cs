@@ -2,22 +2,18 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using SyroLix.Common;
-using SyroLix.Common.Extensions;
 using SyroLix.Common.Helpers;
-using SyroLix.Common.RxHelpers.ContentState;
-using SyroLix.Common.RxHelpers.Errors;
-using SyroLix.Models.Interactions;
-using SyroLix.Models.Models;
+using static SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.BaseViewModels;
 using SyroLix.ViewModels.ItemsViewModels;
-using SyroLix.ViewModels.PagesViewModels.DealerCarPages;
-using SyroLix.ViewModels.Resources;
 using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;
@@ -135,7 +131,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
         async Task<DealerMasterMessageModel[]> GetDealerMasterMessageListRequest(bool forceUpdate)
         {
-            ApiResponse<DealerMasterMessageModel[]> response = await RequestApi
+            ApiResponse<DealerMasterMessageModel[]> response = await RequestApi<DealerMasterMessageModel[]>
             (
                 () => ClientApi.GetMasterMessageList(),
                 nameof(ClientApi.GetMasterMessageList),

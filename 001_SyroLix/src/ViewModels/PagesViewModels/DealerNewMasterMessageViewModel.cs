@@ -1,7 +1,7 @@
 using Ascetic.Validations;
 using SyroLix.Common.RxHelpers;
 using SyroLix.Models;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.BaseViewModels;

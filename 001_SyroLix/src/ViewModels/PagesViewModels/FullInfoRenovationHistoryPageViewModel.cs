@@ -1,8 +1,7 @@
 using SyroLix.Common.RxHelpers;
 using SyroLix.Helpers;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
-using SyroLix.Pages;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.BaseViewModels;
 using SyroLix.ViewModels.ItemsViewModels;
@@ -176,16 +175,16 @@ namespace SyroLix.ViewModels.PagesViewModels
                     // id, a caption built from the work order number and open date, and whether
                     // the survey is read-only.
                     await Navigate.Handle($"" +
-                        $"{nameof(SurveyPage)}" +
-                        $"?{nameof(SurveyViewModel.ServiceRecordId)}={CurrentRenovationHistoryId}" +
-                        $"&{nameof(SurveyViewModel.ServiceRecordInfo)}={$"по заказ-наряду {CurrentRenovationHistory.WorkorderNumber} от {CurrentRenovationHistory.DateOpen}"}" +
-                        $"&{nameof(SurveyViewModel.IsReadOnlySurvey)}={CurrentRenovationHistory.IsReadOnlyQuality}");
+                        $"SurveyPage" +
+                        $"?{nameof(SurveyPageViewModel.ServiceRecordId)}={CurrentRenovationHistoryId}" +
+                        $"&{nameof(SurveyPageViewModel.ServiceRecordInfo)}={$"по заказ-наряду {CurrentRenovationHistory.WorkorderNumber} от {CurrentRenovationHistory.DateOpen}"}" +
+                        $"&{nameof(SurveyPageViewModel.IsReadOnlySurvey)}={CurrentRenovationHistory.IsReadOnlyQuality}");
                 } 
                 else
                 {
                     // A survey link is opened in the web page; title and address are set on the
                     // returned view model only when it is a WebPageViewModel.
-                    var result = await Navigate.Handle(nameof(WebPage));
+                    var result = await Navigate.Handle("WebPage");
                     if (result is WebPageViewModel vm)
                     {
                         vm.Title = "FormJobOrder_Label_CSI_Complete".TryTranslate();
@@ -199,9 +198,9 @@ namespace SyroLix.ViewModels.PagesViewModels
         {
             //Goto Add Service Record Page with content issue description
             await Navigate.Handle($"" +
-                $"{nameof(ServiceRecordPage)}" +
-                $"?{nameof(ServiceRecordViewModel.CategoryId)}={9}" +
-                $"&{nameof(ServiceRecordViewModel.Notes)}={System.Web.HttpUtility.UrlEncode($"Рекомендации по заказ-наряду {CurrentRenovationHistory.WorkorderNumber} от {CurrentRenovationHistory.DateOpen} : {CurrentRenovationHistory.RecommendationText}")}");
+                $"ServiceRecordPage" +
+                $"?{nameof(ServiceRecordPageViewModel.RemoteSetCategory)}={9}" +
+                $"&{nameof(ServiceRecordPageViewModel.RemoteSetNotes)}={System.Web.HttpUtility.UrlEncode($"Рекомендации по заказ-наряду {CurrentRenovationHistory.WorkorderNumber} от {CurrentRenovationHistory.DateOpen} : {CurrentRenovationHistory.RecommendationText}")}");
         }
         //Performing MarkAsCompletedCommand
         private async Task MarkAsCompletedTask()

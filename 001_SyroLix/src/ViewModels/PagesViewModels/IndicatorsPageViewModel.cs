@@ -1,4 +1,3 @@
-using SyroLix.Common.Loggers;
 using SyroLix.Common.RxHelpers;
 using SyroLix.Common.Managers;
 using SyroLix.Models.RestResponse.ServiceIndicatorModels;
@@ -16,7 +15,6 @@ using System.Threading.Tasks;
 using DynamicData;
 using System.Collections.ObjectModel;
 using SyroLix.ViewModels.ItemsViewModels;
-using SyroLix.Models.RestModels;
 
 namespace SyroLix.ViewModels.PagesViewModels
 {
@@ -94,7 +92,7 @@ namespace SyroLix.ViewModels.PagesViewModels
         private async Task<ServiceIndicatorsResponse> GetIndicatorsRequest(bool forceUpdate)
         {
             var cache = DiskCacheManager.GetServiceIndicators();
-            var result = await RequestApi(() => _clientApi.GetServiceIndicators());
+            var result = await RequestApi<ServiceIndicatorsResponse>(() => _clientApi.GetServiceIndicators());
             // The server copy is written only when there is no cache or it is strictly newer; an
             // equal or older timestamp keeps the cached copy.
             if (result.IsSuccess && result.Result != null && !(cache != null && result.Result.CommonInfo.LastUpdateDateObj <= cache.CommonInfo.LastUpdateDateObj))

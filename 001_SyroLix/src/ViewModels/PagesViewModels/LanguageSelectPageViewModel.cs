@@ -2,7 +2,7 @@ using System.Globalization;
 using System.Reactive;
 using System.Reactive.Linq;
 using Xamarin.CommunityToolkit.Helpers;
-using SyroLix.Common.RxHelpers.ContentState;
+using SyroLix.Common.RxHelpers;
 using SyroLix.ViewModels.BaseViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

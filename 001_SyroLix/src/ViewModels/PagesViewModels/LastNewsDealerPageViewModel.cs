@@ -6,8 +6,8 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using SyroLix.Common.RxHelpers.ContentState;
-using SyroLix.Models.Interactions;
+using SyroLix.Common.RxHelpers;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;
@@ -77,7 +77,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 		private async Task<NewsFullInfoModel[]> GetLastNewsRequest(bool forceUpdate, NewsMode newsMode)
 		{
 			ApiResponse<NewsFullInfoModel[]> response =
-				await RequestApi(() => _clientApi.NewsGetLastNews((int) newsMode),
+				await RequestApi<NewsFullInfoModel[]>(() => _clientApi.NewsGetLastNews((int) newsMode),
 					$"GetLatestNews&mode={(int) newsMode}", forceUpdate);
 			// A failed response becomes null, which the caller treats as an error state rather
 			// than an exception.

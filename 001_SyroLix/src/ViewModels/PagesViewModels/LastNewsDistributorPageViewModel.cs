@@ -6,7 +6,7 @@ using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.Models;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest;
@@ -112,7 +112,7 @@ namespace SyroLix.ViewModels.PagesViewModels
         {
             // The cache key includes the mode, so each mode is cached separately. The final
             // argument is 3.
-            var response = await RequestApi(() => _clientApi.NewsGetLastNews((int)newsMode), $"GetLatestNews&mode={(int)newsMode}", forceUpdate, 3);
+            var response = await RequestApi<NewsFullInfoModel[]>(() => _clientApi.NewsGetLastNews((int)newsMode), $"GetLatestNews&mode={(int)newsMode}", forceUpdate, 3);
             if (response.IsSuccess)
             {
                 return response.Result;
@@ -127,6 +127,6 @@ namespace SyroLix.ViewModels.PagesViewModels
                                                                      ReactiveCommand.CreateFromTask(ShowAllNews);
 
         private async Task ShowAllNews() =>
-            await Interactions.Navigate.Handle($"{nameof(OurPages.AllNewsPage)}?{nameof(AllNewsPageViewModel.CurrentNewsMode)}={(int)NewsMode.Distributor}");
+            await Interactions.Navigate.Handle($"AllNewsPage?{nameof(AllNewsPageViewModel.CurrentNewsMode)}={(int)NewsMode.Distributor}");
     }
 }

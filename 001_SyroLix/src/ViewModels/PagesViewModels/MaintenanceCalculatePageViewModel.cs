@@ -4,7 +4,6 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SyroLix.Common.ApiHelpers;
 using SyroLix.Common.RxHelpers;
 using SyroLix.Commons.Helpers;
 using SyroLix.Models.RestResponse.MaintenanceModels;

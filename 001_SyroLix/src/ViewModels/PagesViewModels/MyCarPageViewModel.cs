@@ -14,7 +14,7 @@ using ReactiveUI.Fody.Helpers;
 using Splat;
 using SyroLix.Models;
 using SyroLix.Models.RestResponse;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Helpers;
 using SyroLix.ViewModels.ItemsViewModels;
 using SyroLix.ViewModels.PopupsViewModels;
@@ -132,7 +132,7 @@ namespace SyroLix.ViewModels.PagesViewModels
         {
             // forceUpdate is passed through under the "GetCars" key. A failed request yields null
             // rather than throwing here.
-            var respond = await RequestApi(() => ClientApi.ClientCars(), "GetCars", forceUpdate);
+            var respond = await RequestApi<CarInfoModel[]>(() => ClientApi.ClientCars(), "GetCars", forceUpdate);
             if (respond.IsSuccess)
             {
                 return respond.Result;
@@ -142,13 +142,13 @@ namespace SyroLix.ViewModels.PagesViewModels
 
         private async Task<BaseResponse> DeleteCarRequest(int carId)
         {
-            var respond = await RequestApi(() => ClientApi.DeleteClientCar(carId));
+            var respond = await RequestApi<BaseResponse>(() => ClientApi.DeleteClientCar(carId));
             return respond.Result;
         }
 
         private async Task<BaseResponse> UpdateCarRequest(CarInfoItemViewModel car)
         {
-            var respond = await RequestApi(() => ClientApi.UpdateClientCar(car.CarId, car.NewLicencePlate));
+            var respond = await RequestApi<BaseResponse>(() => ClientApi.UpdateClientCar(car.CarId, car.NewLicencePlate));
             return respond.Result;
         }
 
@@ -263,8 +263,8 @@ namespace SyroLix.ViewModels.PagesViewModels
                 else
                 {
                     // Without a survey URL, the in-app survey page is opened with the car id as
-                    // CarSellDocumentId.
-                    await Navigate.Handle($"SSISurveyPage?CarSellDocumentId={carId}");
+                    // DocumentId.
+                    await Navigate.Handle($"SSISurveyPage?{nameof(SSISurveyPageViewModel.DocumentId)}={carId}");
                 }
             }
         }

@@ -3,7 +3,7 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.BaseViewModels;
@@ -134,7 +134,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
         private async Task<NewsFullInfoModel> GetNewsRequest()
         {
-            var result = await RequestApi(
+            var result = await RequestApi<NewsFullInfoModel>(
                 () => ClientApi.NewsGetNewsFullInfo(CurrentNewsId));
 
             if (result.IsSuccess)

@@ -1,5 +1,5 @@
 using Ascetic.Validations;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.Models;
 using SyroLix.Models.RestResponse;
 using SyroLix.Models.RestResponse.PartInfoModels;

@@ -1,7 +1,6 @@
 using SyroLix.Common.Rx;
-using SyroLix.Common.RxHelpers.ContentState;
+using SyroLix.Common.RxHelpers;
 using SyroLix.Commons.Helpers;
-using SyroLix.Models.Interactions;
 using SyroLix.ViewModels.BaseViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -11,7 +10,6 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using SyroLix.Models;
-using SyroLix.Models.RemoteData;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;

@@ -70,7 +70,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                 .Select(_ => false)
                 .InvokeCommand(ReloadSARACardListCommand);
             
-            SetupErrorHandling(GetSARACardListCommand.ThrownExceptions.Merge());
+            SetupErrorHandling(GetSARACardListCommand.ThrownExceptions);
 
             SetupErrors();
         }

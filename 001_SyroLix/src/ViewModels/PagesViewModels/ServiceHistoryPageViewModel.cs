@@ -6,7 +6,7 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.Rest.Api;
 using SyroLix.ViewModels.BaseViewModels;
 using SyroLix.ViewModels.ItemsViewModels;
@@ -116,7 +116,7 @@ namespace SyroLix.ViewModels.PagesViewModels
         /// </summary>
         private async Task<ServiceHistoryModel[]> GetRenovationHistoryRequest(bool forceUpdate)
         {
-            var apiResult = await RequestApi(() => ClientApi.ServiceHistory(), "GetRenovationHistory", forceUpdate);
+            var apiResult = await RequestApi<ServiceHistoryModel[]>(() => ClientApi.ServiceHistory(), "GetRenovationHistory", forceUpdate);
 
             if (apiResult.IsSuccess) 
                 return apiResult.Result;

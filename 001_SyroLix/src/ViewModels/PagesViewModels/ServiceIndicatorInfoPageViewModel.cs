@@ -1,6 +1,6 @@
 using System.Linq;
 using SyroLix.Common.Managers;
-using SyroLix.Common.RxHelpers.ContentState;
+using static SyroLix.Common.RxHelpers.ContentState;
 using SyroLix.ViewModels.BaseViewModels;
 using SyroLix.ViewModels.ItemsViewModels;
 using ReactiveUI;

@@ -378,7 +378,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
 		private async Task<ServiceRecordModel> GetServiceRecordRequest()
 		{
-			var res = await RequestApi(() => ClientApi.GetServiceRecord());
+			var res = await RequestApi<ServiceRecordModel[]>(() => ClientApi.GetServiceRecord());
 
 			if (res.IsSuccess && res.Result != null)
 			{
@@ -393,7 +393,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
 		private async Task<CarInfoModel[]> GetClientCarsRequest(bool forceUpdate)
 		{
-			var res = await RequestApi(() => ClientApi.ClientCars(), "GetCars");
+			var res = await RequestApi<CarInfoModel[]>(() => ClientApi.ClientCars(), "GetCars");
 
 			if (res.IsSuccess)
 			{
@@ -405,7 +405,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
 		private async Task<ServiceRecordCategoryModel[]> GetCategoriesRequest(bool forceUpdate)
 		{
-			var res = await RequestApi(() => ClientApi.GetServiceRecordCategoryList(), "GetServiceRecordCategoryList");
+			var res = await RequestApi<ServiceRecordCategoryModel[]>(() => ClientApi.GetServiceRecordCategoryList(), "GetServiceRecordCategoryList");
 
 			if (res.IsSuccess)
 			{
@@ -420,7 +420,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 			// CarSelected and CategorySelected are dereferenced here without checks;
 			// SaveServiceTask rejects nulls before running this command. The date is sent as
 			// day.month.year, for example 06.03.2025.
-			var res = await RequestApi(() => ClientApi.SaveServiceRecord(CarSelected.CarId, LicencePlate.Value, Millage.Value,
+			var res = await RequestApi<BaseResponse>(() => ClientApi.SaveServiceRecord(CarSelected.CarId, LicencePlate.Value, Millage.Value,
 				string.Format("{0:dd.MM.yyyy}", WishDate.Date), string.Format("{0:hh}:{0:mm}", WishTime), CategorySelected.CategoryId, 4,
 				Notes.Value));
 
@@ -429,7 +429,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
 		private async Task<BaseResponse> DeleteServiceRecordRequest()
 		{
-			var res = await RequestApi(() => ClientApi.DeleteServiceRecord());
+			var res = await RequestApi<BaseResponse>(() => ClientApi.DeleteServiceRecord());
 
 			return res.Result;
 		}

@@ -26,11 +26,11 @@ namespace SyroLix.ViewModels.PagesViewModels
 
         public SettingsPageViewModel()
         {
-            LanguageSelectCommand = ReactiveCommand.CreateFromTask(async () => await Interactions.Navigate.Handle("LanguageSelectPage"));
-            PushOptionsCommand = ReactiveCommand.CreateFromTask(async () => await Interactions.Navigate.Handle("PushSettingsPage"));
-            ThemeSelectCommand = ReactiveCommand.CreateFromTask(async () => await Interactions.Navigate.Handle("ColorThemeSelectPage"));
-            PersonalInfoCommand = ReactiveCommand.CreateFromTask(async () => await Interactions.Navigate.Handle("PersonalInfoPage"));
-            AboutCommand = ReactiveCommand.CreateFromTask(async () => await Interactions.Navigate.Handle("AboutPage"));
+            LanguageSelectCommand = ReactiveCommand.CreateFromTask(async () => { await Interactions.Navigate.Handle("LanguageSelectPage"); });
+            PushOptionsCommand = ReactiveCommand.CreateFromTask(async () => { await Interactions.Navigate.Handle("PushSettingsPage"); });
+            ThemeSelectCommand = ReactiveCommand.CreateFromTask(async () => { await Interactions.Navigate.Handle("ColorThemeSelectPage"); });
+            PersonalInfoCommand = ReactiveCommand.CreateFromTask(async () => { await Interactions.Navigate.Handle("PersonalInfoPage"); });
+            AboutCommand = ReactiveCommand.CreateFromTask(async () => { await Interactions.Navigate.Handle("AboutPage"); });
             ExitCommand = ReactiveCommand.CreateFromTask(ExitTask);
             // The page shows static content only, so it is marked Loaded at once; otherwise the
             // screen mode below would stay Default.

@@ -231,7 +231,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                 if (string.IsNullOrEmpty(response.Result.ErrorInfo))
                 {
                     UserManager.UpdateClientNotifications(null);
-                    ApiService.ClearCache(nameof(ClientApi.GetRenovationHistory));
+                    ApiService.ClearCache("GetRenovationHistory");
                     await Models.Interactions.Navigate.Handle("..");
                 }
             }

@@ -2,7 +2,7 @@ using System;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using SyroLix.Models;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse;
 using SyroLix.Resources;
 using SyroLix.Rest.Api;
@@ -46,8 +46,7 @@ namespace SyroLix.ViewModels.PopupsViewModels
                 // The vote is sent after the redirect, so a redirect exception skips it and shows
                 // the error alert instead.
                 await RequestApi<BaseResponse>(
-                    () => _clientApi.SetClientSurvayResult(option.SurveyId, option.OptionId, 4),
-                    isShowStubView: false);
+                    () => _clientApi.SetClientSurvayResult(option.SurveyId, option.OptionId, 4));
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using System.Reactive;
-using SyroLix.Rest.Services;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Splat;

@@ -3,11 +3,11 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using SyroLix.Models;
-using SyroLix.Models.Interactions;
+using SyroLix.Models.RestResponse;
+using static SyroLix.Models.Interactions;
 using SyroLix.Resources;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;
-using SyroLix.Rest.Services;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Splat;
@@ -72,7 +72,7 @@ namespace SyroLix.ViewModels.PopupsViewModels
             }
             
             // The first argument is always "1".
-            var responseData = await RequestApi(() =>  _authApi.GetAccessToken("1", LoginValue, PasswordValue));
+            var responseData = await RequestApi<AccessTokenResponse>(() =>  _authApi.GetAccessToken("1", LoginValue, PasswordValue));
 
             // A successful response with a null result does nothing: no alert and no close.
             if (responseData.IsSuccess)

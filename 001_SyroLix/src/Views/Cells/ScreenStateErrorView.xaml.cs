@@ -1,11 +1,3 @@
-using SyroLix.Data.Questions;
-using SyroLix.Infrastructure;
-using SyroLix.Views.Components;
-using SyroLix.Views.Desktop;
-using SyroLix.Views.Handbooks;
-using SyroLix.Views.Screens;
-using SyroLix.Views.Screens.FeedbackFlow;
-using SyroLix.Views.Screens.Invites;
 using ReactiveUI;
 using System;
 using System.Windows.Input;

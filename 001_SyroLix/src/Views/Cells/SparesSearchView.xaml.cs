@@ -1,7 +1,5 @@
 using System.Net.Http.Headers;
 using System.Reactive;
-using SyroLix.ViewModels.Cells.SparesAndAccessories;
-using SyroLix.ViewModels.Page;
 using ReactiveUI;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,6 @@
 using System;
 using System.Reactive.Linq;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.ViewModels;
 using SyroLix.ViewModels.PagesViewModels;
 

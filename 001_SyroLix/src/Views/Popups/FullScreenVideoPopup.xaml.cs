@@ -43,7 +43,7 @@ namespace SyroLix.Views.Popups
             BindingContext = this;
 
             InitializeComponent();
-            Core.Initialize();
+            LibVLCSharp.Shared.Core.Initialize();
 
             _libVLC = new LibVLC();
 

@@ -1,6 +1,4 @@
-using SyroLix.ViewModels.BasesViewModels;
 using SyroLix.ViewModels.PopupsViewModels;
-using SyroLix.ViewModels.ViewModelCore;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Pages;

@@ -1,5 +1,5 @@
 using SyroLix.Helpers;
-using SyroLix.Models.Interactions;
+using static SyroLix.Models.Interactions;
 using SyroLix.Models.RestResponse.PartInfoModels;
 using SyroLix.ViewModels.PagesViewModels;
 using ReactiveUI;

@@ -20,6 +20,14 @@ namespace SyroLix.Views.Pages.Messages
         }
 
         /// <summary>
+        /// Set by Shell from the MasterMessageId query parameter.
+        /// </summary>
+        public string MasterMessageId
+        {
+            set => ViewModel.CurrentMasterMessageId = int.Parse(System.Uri.UnescapeDataString(value));
+        }
+
+        /// <summary>
         /// Builds one message card whose bindings (Descr, IsDealer, DateInsert) resolve against the
         /// item's BindingContext. Each call returns a new view tree, so no card shares triggers or
         /// labels with another.

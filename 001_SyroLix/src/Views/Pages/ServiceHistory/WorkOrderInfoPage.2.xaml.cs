@@ -1,10 +1,6 @@
 #nullable enable
-using SyroLix.Logger;
-using SyroLix.Utils;
 using SyroLix.ViewModels.PagesViewModels;
 using SyroLix.Views.Controls;
-using SyroLix.Views.Dialogs;
-using SyroLix.Views.Pages.ServiceHistory.Modals;
 using ReactiveUI;
 using Splat;
 using Xamarin.Forms;

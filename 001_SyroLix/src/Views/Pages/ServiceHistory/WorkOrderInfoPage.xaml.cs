@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace SyroLix.Views.Pages.ServiceHistory
 {
-    [QueryProperty(nameof(FullInfoRenovationHistoryPageViewModel.CurrentRenovationHistoryId), nameof(FullInfoRenovationHistoryPageViewModel.CurrentRenovationHistoryId))]
+    [QueryProperty(nameof(CurrentRenovationHistoryId), nameof(CurrentRenovationHistoryId))]
     public partial class WorkOrderInfoPage : BaseContentPage<FullInfoRenovationHistoryPageViewModel>
     {
         public WorkOrderInfoPage()
@@ -11,6 +11,14 @@ namespace SyroLix.Views.Pages.ServiceHistory
             // Builds the XAML tree, including the element named "this" that the buttons use to
             // reach page-level commands.
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Set by Shell from the CurrentRenovationHistoryId query parameter.
+        /// </summary>
+        public string CurrentRenovationHistoryId
+        {
+            set => ViewModel.CurrentRenovationHistoryId = int.Parse(System.Uri.UnescapeDataString(value));
         }
     }
 }

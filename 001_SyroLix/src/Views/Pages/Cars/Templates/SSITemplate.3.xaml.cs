@@ -3,7 +3,6 @@ using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 #pragma warning disable CS0105
 using SyroLix.Views.Controls;
-using SyroLix.Views.Converters;
 
 namespace SyroLix.Views.Pages.Cars.Templates {	
 	[global::Xamarin.Forms.Xaml.XamlFilePath("Views\\Pages\\Cars\\Templates\\SSITemplate.xaml")]

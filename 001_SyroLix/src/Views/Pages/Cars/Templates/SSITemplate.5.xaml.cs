@@ -1,5 +1,3 @@
-using SyroLix.Services.Interface;
-using SyroLix.Views.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,0 +1,8 @@
+using ReactiveUI;
+
+namespace Core.ViewModels
+{
+    public interface IBasePopup<TViewModel> : IViewFor<TViewModel> where TViewModel : class
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Core.ViewModels
+{
+    public interface IPageVisibilityListener
+    {
+        void OnAppearing();
+        void OnDisappearing();
+    }
+}

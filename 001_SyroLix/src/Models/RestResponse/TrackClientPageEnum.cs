@@ -1,0 +1,7 @@
+namespace SyroLix.Models.RestResponse
+{
+    public enum TrackClientPageEnum
+    {
+        APPSTART = 1
+    }
+}
