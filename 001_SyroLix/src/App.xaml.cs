@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.Json;
 using SyroLix.Common.Managers;
 using SyroLix.Views;
+using Splat;
 using Plugin.FirebasePushNotification;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;

@@ -27,6 +27,7 @@ using SyroLix.Views.Pages.SARACard;
 using SyroLix.Views.Pages.ServiceHistory;
 using SyroLix.Views.Pages.ServiceRecord;
 using SyroLix.Views.Pages.Settings;
+using Splat;
 using FFImageLoading.Forms;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;

@@ -7,7 +7,7 @@ using System.Reactive;
 using System.Windows.Input;
 using Xamarin.Forms;
 
-namespace SyroLix.Views
+namespace SyroLix.Views.Controls
 {
     public class BasePlainEditor : StackLayout
     {
@@ -67,7 +67,7 @@ namespace SyroLix.Views
             declaringType: typeof(BasePlainEditor),
             defaultBindingMode: BindingMode.TwoWay);
 
-        protected CustomEditor uw;
+        protected CustomEditor inputEditor;
 
         /// <summary>
         /// These commands are static and shared by every instance. The target object comes in as

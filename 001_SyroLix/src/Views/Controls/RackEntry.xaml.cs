@@ -10,8 +10,8 @@ namespace SyroLix.Views.Controls
 		{
             InitializeComponent();
 
-			// entry exists only after InitializeComponent, so aat is set here.
-			aat = entry;
+			// entry exists only after InitializeComponent, so the base class gets it here.
+			base.entry = entry;
 		} // RackEntry
 	} // RackEntry
 } // SyroLix.Views.Controls
