@@ -8,6 +8,7 @@ using SyroLix.ViewModels.ItemsViewModels;
 using SyroLix.ViewModels.PopupsViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using Splat;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;

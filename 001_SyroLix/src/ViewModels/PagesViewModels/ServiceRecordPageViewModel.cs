@@ -13,6 +13,7 @@ using SyroLix.ViewModels.BaseViewModels;
 using SyroLix.ViewModels.ItemsViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using Splat;
 using Xamarin.CommunityToolkit.Helpers;
 
 namespace SyroLix.ViewModels.PagesViewModels

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SyroLix.Views.Cells
+{
+    /// <summary>
+    /// One accessory (PartShortInfoItemViewModel) in the search results; AccessoriesSearchViewModel
+    /// creates it by type for its grid layout.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AccessoriesSearchGridItemView : ContentView
+    {
+        public AccessoriesSearchGridItemView()
+        {
+            InitializeComponent();
+        }
+    }
+}
