@@ -51,6 +51,7 @@ namespace SyroLix.Host
         {
             var server = await StartAsync(screen);
             await Settle();
+            screen.Show();
             string line;
             while ((line = await screen.NextLine()) != null)
             {
@@ -59,6 +60,7 @@ namespace SyroLix.Host
                 if (parts.Length == 0) continue;
                 Console.WriteLine($"> {line.Trim()}");
                 if (parts[0] == "quit") break;
+                var front = Screen.FrontPage();
                 try
                 {
                     await Execute(screen, parts);
@@ -68,6 +70,8 @@ namespace SyroLix.Host
                     Console.WriteLine($"! {e.Message}");
                 }
                 await Settle();
+                // A new page in front is shown at once, so the numbers always name what was printed last.
+                if (Screen.FrontPage() != front && parts[0] != "show" && parts[0] != "menu") screen.Show();
             }
             await server.StopAsync();
         }

@@ -72,14 +72,35 @@ namespace SyroLix.Host
             var shell = Shell.Current;
             _numbered.Clear();
             var text = new StringBuilder("== menu\n");
-            if (shell.FlyoutHeader is View header) Walk(header, text, 0);
-            foreach (var item in shell.Items)
+            WalkTemplate(shell.FlyoutHeader as View, shell.FlyoutHeaderTemplate, shell, text);
+            foreach (var item in shell.Items.Where(i => i.IsVisible && Shell.GetFlyoutItemIsVisible(i)))
             {
-                if (!item.IsVisible || !Shell.GetFlyoutItemIsVisible(item)) continue;
-                Number(item, text, 0, $"{item.Title ?? item.Route} [//{item.CurrentItem?.CurrentItem?.Route ?? item.Route}]");
+                var entries = item.FlyoutDisplayOptions == FlyoutDisplayOptions.AsMultipleItems
+                    ? item.Items.Cast<BaseShellItem>() : new BaseShellItem[] { item };
+                foreach (var entry in entries) Number(entry, text, 0, $"{entry.Title} [{RouteOf(entry)}]");
             }
-            if (shell.FlyoutFooter is View footer) Walk(footer, text, 0);
+            WalkTemplate(shell.FlyoutFooter as View, shell.FlyoutFooterTemplate, shell, text);
             Output(text.ToString().TrimEnd());
+        }
+
+        private void WalkTemplate(View view, DataTemplate template, Shell shell, StringBuilder text)
+        {
+            view ??= template?.CreateContent() as View;
+            if (view == null) return;
+            view.Parent = shell;
+            view.BindingContext = shell.BindingContext;
+            Walk(view, text, 0);
+        }
+
+        private static string RouteOf(BaseShellItem item)
+        {
+            var content = item switch
+            {
+                ShellItem shellItem => shellItem.CurrentItem?.CurrentItem,
+                ShellSection section => section.CurrentItem,
+                _ => item as ShellContent
+            };
+            return $"//{content?.Route ?? item.Route}";
         }
 
         private void Number(Element element, StringBuilder text, int depth, string label)
@@ -109,6 +130,9 @@ namespace SyroLix.Host
                     return;
                 case Button button:
                     Number(button, text, depth, $"[button] {button.Text}");
+                    return;
+                case ImageButton imageButton:
+                    Number(imageButton, text, depth, $"[image button] {(imageButton.Source as FileImageSource)?.File}");
                     return;
                 case Switch toggle:
                     Number(toggle, text, depth, $"[switch] {(toggle.IsToggled ? "on" : "off")}");
@@ -184,8 +208,12 @@ namespace SyroLix.Host
                 switch (element)
                 {
                     case ItemElement item: item.Tap(); return;
-                    case ShellItem shellItem: await Shell.Current.GoToAsync($"//{shellItem.CurrentItem?.CurrentItem?.Route ?? shellItem.Route}"); Shell.Current.FlyoutIsPresented = false; return;
+                    case BaseShellItem shellItem:
+                        Shell.Current.FlyoutIsPresented = false;
+                        await Shell.Current.GoToAsync(RouteOf(shellItem));
+                        return;
                     case Button button: button.SendClicked(); return;
+                    case ImageButton imageButton: imageButton.SendClicked(); return;
                     case Switch toggle: toggle.IsToggled = !toggle.IsToggled; return;
                     case CheckBox check: check.IsChecked = !check.IsChecked; return;
                     case RadioButton radio: radio.IsChecked = true; return;
