@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SyroLix.Views.Pages.Contacts.Templates
+{
+    /// <summary>
+    /// The dealer's contact card (DistributorContactsViewModel) taken from the binding context the
+    /// page sets.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DistributorContactsView : ContentView
+    {
+        public DistributorContactsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
