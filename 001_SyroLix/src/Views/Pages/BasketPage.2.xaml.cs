@@ -11,11 +11,8 @@ namespace SyroLix.Views.Pages
 {
     public partial class BasketPage : BaseContentPage<BasketPageViewModel>
     {
-        public BasketPage()
-        {
-            // Shadows the generated InitializeComponent with the hand-built layout below.
-            InitializeComponent();
-        }
+        private BasketPage @this;
+        private PageTitleView PageTitle;
 
         /// <summary>
         /// Builds the whole page in code instead of XAML. Every binding path named here is resolved
@@ -138,7 +135,7 @@ namespace SyroLix.Views.Pages
                 {
                     ItemSpacing = 20
                 },
-                ItemTemplate = new DataTemplate(LoadBasketItemTemplate),
+                ItemTemplate = new DataTemplate(CreateBasketItemView),
                 Footer = CreateFooter(),
                 EmptyView = CreateEmptyView()
             };

@@ -8,11 +8,6 @@ namespace SyroLix.Views.Pages
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class BasketPage : BaseContentPage<BasketPageViewModel>
 	{
-		public BasketPage()
-		{
-			this.InitializeComponent();
-		}
-
 		private View CreateBasketItemView()
 		{
 			var itemHeader = new StackLayout

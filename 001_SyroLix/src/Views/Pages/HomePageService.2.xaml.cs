@@ -21,11 +21,6 @@ namespace SyroLix.Views.Pages
         private PageTitleView PageTitle;
         private Grid Grid;
 
-        public HomePageService( )
-        {
-            InitializeComponent( );
-        }
-
         /// <summary>
         /// Builds the page in code: a 4x2 grid of tiles, each badge added after its tile so it
         /// draws on top of it.

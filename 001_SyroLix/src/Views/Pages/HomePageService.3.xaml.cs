@@ -13,15 +13,6 @@ namespace SyroLix.Views.Pages
 {
     public partial class HomePageService : BaseContentPage<HomePageServiceViewModel>
 	{
-		/// <summary>
-		/// Code-behind for the service home screen. Each tile handler passes a page key to the
-		/// Navigate interaction, so every key must match a page registered for that name.
-		/// </summary>
-		public HomePageService()
-		{
-			InitializeComponent ();
-		}
-
         /// <summary>
         /// The tile handlers are async void because they are event handlers, so an exception from
         /// Navigate.Handle is not returned to any caller.

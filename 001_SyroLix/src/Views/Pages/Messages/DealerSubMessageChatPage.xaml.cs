@@ -4,8 +4,10 @@ using Xamarin.Forms.Xaml;
 
 namespace SyroLix.Views.Pages.Messages
 {
-    public partial class DealerSubMessageChatPage : Controls.BaseContentPage<ViewModels.PagesViewModels.DealerSubMessageChatPageViewModel>
+    public partial class DealerSubMessageChatPage : BaseContentPage<ViewModels.PagesViewModels.DealerSubMessageChatPageViewModel>
     {
+        private Controls.PageTitleView PageTitle;
+
         /// <summary>
         /// Builds the whole page in code. The state names "Default", "Busy", "NotAuth", "Error" and
         /// "Loaded" must match the strings the view model puts in ScreenMode, or no condition is
@@ -79,7 +81,7 @@ namespace SyroLix.Views.Pages.Messages
             var subMessageList = new StackLayout();
             subMessageList.SetBinding(BindableLayout.ItemsSourceProperty, "DealerSubMessageList");
             subMessageList.Spacing = 15;
-            BindableLayout.SetItemTemplate(subMessageList, new DataTemplate(CreateSubMessageTemplate));
+            BindableLayout.SetItemTemplate(subMessageList, new DataTemplate(LoadSubMessageTemplate));
 
             refreshView.Content = subMessageList;
             scrollContent.Children.Add(refreshView);
@@ -280,9 +282,8 @@ namespace SyroLix.Views.Pages.Messages
         }
 
         /// <summary>
-        /// Runs once per item in DealerSubMessageList. Inside a BindableLayout item the binding
-        /// context is that item, so every "DealerMasterMessage.*" path here resolves against the
-        /// item, not the page's view model. The layout mirrors the master grid but uses a 0-height
+        /// Binds the "DealerMasterMessage.*" paths, which a DealerSubMessageList item lacks, so the
+        /// list takes LoadSubMessageTemplate instead. The layout mirrors the master grid but uses a 0-height
         /// trailing row and head truncation throughout.
         /// </summary>
         private View CreateSubMessageTemplate()
@@ -437,14 +438,6 @@ namespace SyroLix.Views.Pages.Messages
             // another type makes the cast throw. When T is Color, a null value also makes the cast
             // throw.
             return (T)(Resources.TryGetValue(key, out var value) ? value : Application.Current.Resources[key]);
-        }
-
-        private static BindingBase Translate(string text)
-        {
-            // ProvideValue gets a null service provider, so this only works while
-            // TranslateExtension does not use the provider. The result is a binding, so callers
-            // must apply it with SetBinding, not SetValue.
-            return ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = text }).ProvideValue(null);
         }
     }
 }

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace SyroLix.Views.Pages.ServiceHistory
 {
-    [QueryProperty(nameof(CurrentRenovationHistoryId), nameof(CurrentRenovationHistoryId))]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkOrderInfoPage : BaseContentPage<FullInfoRenovationHistoryPageViewModel>
     {

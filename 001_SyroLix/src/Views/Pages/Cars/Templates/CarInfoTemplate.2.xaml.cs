@@ -7,6 +7,10 @@ namespace SyroLix.Views.Pages.Cars.Templates
 {
    public partial class CarInfoTemplate : global::Xamarin.Forms.ContentView
    {
+       private StackLayout ServiceEventLayout, MaintainceLayout;
+
+       private void __InitComponentRuntime() => global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(CarInfoTemplate));
+
        /// <summary>
        /// When a resource loader or XAML file provider can supply this view, it is built at runtime
        /// and the tree below is skipped.
@@ -358,10 +362,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __StackLayout_3.Children.Add(__Label_11);
                 __StackLayout_2.SetValue(global::Xamarin.Forms.StackLayout.SpacingProperty, 10.0);
                 __StackLayout_2.SetBinding(global::Xamarin.Forms.BindableLayout.ItemsSourceProperty, "ServiceEventInfoList");
-                var __serviceEventTemplateLoader = new ServiceEventTemplateLoader();
-                __serviceEventTemplateLoader.parentValues = new object[] { __DataTemplate_1, __StackLayout_2, __StackLayout_3, __Frame_2, __StackLayout_5, __parentView, };
-                __serviceEventTemplateLoader.root = __parentView;
-                ((global::Xamarin.Forms.Internals.IDataTemplate)__DataTemplate_1).LoadTemplate = new global::System.Func<object>(__serviceEventTemplateLoader.LoadDataTemplate);
+                ((global::Xamarin.Forms.Internals.IDataTemplate)__DataTemplate_1).LoadTemplate = ((global::Xamarin.Forms.Internals.IDataTemplate)CreateDocumentItemTemplate()).LoadTemplate;
                 __StackLayout_2.SetValue(global::Xamarin.Forms.BindableLayout.ItemTemplateProperty, __DataTemplate_1);
                 __StackLayout_3.Children.Add(__StackLayout_2);
                 __Frame_2.SetValue(global::Xamarin.Forms.ContentView.ContentProperty, __StackLayout_3);

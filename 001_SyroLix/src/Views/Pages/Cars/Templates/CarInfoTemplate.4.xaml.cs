@@ -6,8 +6,11 @@ namespace SyroLix.Views.Pages.Cars.Templates
 {
     public partial class CarInfoTemplate : ContentView
     {
-        private sealed partial class de
+        private sealed partial class MaintenanceTemplateLoader
         {
+            internal object[] parentValues;
+            internal CarInfoTemplate root;
+
             /// <summary>
             /// Builds one row: a single 50-unit row split 60:40 between the description and the
             /// status icon. The default state is failed (red tint, close icon); the data triggers
@@ -102,8 +105,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
 
             /// <summary>
             /// Resolves a key from the nearest enclosing parents first, then from the application
-            /// resources. A parent's own resources are only read once they have been created, so no
-            /// empty dictionary is created as a side effect.
+            /// resources.
             /// </summary>
             private object FindStaticResource(string key)
             {
@@ -111,8 +113,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 {
                     foreach (object parent in parentValues)
                     {
-                        if (parent is IResourcesProvider provider && provider.IsResourcesCreated
-                            && provider.Resources.TryGetValue(key, out object value))
+                        if (parent is VisualElement element && element.Resources.TryGetValue(key, out object value))
                         {
                             return value;
                         }

@@ -65,7 +65,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
             };
             scaleItemsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "ExampleSurveyTableItems");
             BindableLayout.SetItemTemplate(scaleItemsLayout,
-                new DataTemplate(new ExampleSurveyItemTemplate { root = this }.LoadDataTemplate));
+                new DataTemplate(CreateNumberItemTemplate));
 
             var notSatisfiedLabel = new Label
             {
@@ -109,7 +109,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 new Binding("IsReadOnlySurvey", converter: new InverseBoolConverter()));
             questionsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "QuestionSSIItems");
             BindableLayout.SetItemTemplate(questionsLayout,
-                new DataTemplate(new QuestionItemTemplate { root = this }.LoadDataTemplate));
+                new DataTemplate(new dg { root = this }.LoadDataTemplate));
 
             var busyIndicator = new ActivityIndicator
             {

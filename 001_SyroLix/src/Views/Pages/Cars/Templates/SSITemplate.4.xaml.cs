@@ -9,7 +9,13 @@ using Xamarin.Forms.Xaml;
 namespace SyroLix.Views.Pages.Cars.Templates {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SSITemplate : ContentView {
+        private sealed class dh { internal object[] parentValues; internal SSITemplate root; internal object LoadDataTemplate() => root.LoadDataTemplate(); }
+        private sealed class di { internal object[] parentValues; internal SSITemplate root; internal object LoadDataTemplate() => root.CreateAnswerView(); }
+
         private sealed partial class dg {
+            internal SSITemplate root;
+            internal object[] parentValues = new object[0];
+
             /// <summary>
             /// Builds one survey question card. Every control is added to the card's stack in the
             /// order shown, so that order is the on-screen order from top to bottom.

@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace SyroLix.Views.Pages.Cars.Templates
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SSITemplate : ContentView
     {
-        public SSITemplate()
-        {
-            InitializeComponent ();
-        }
-
         /// <summary>
         /// Looks in this view's own resources first and falls back to the application resources;
         /// there the indexer throws if the key is missing from both.

@@ -7,14 +7,14 @@ namespace SyroLix.Views.Pages.Cars.Templates {
         StackLayout __rootElement = new StackLayout();
         StackLayout __StackLayout1 = new StackLayout();
         __StackLayout1.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
-        __StackLayout1.SetValue(VisualElement.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        __StackLayout1.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
         __StackLayout1.SetValue(StackLayout.SpacingProperty, 15.0);
         Image radioBunttonCheckBox = new Image();
         radioBunttonCheckBox.SetValue(Image.SourceProperty, ImageSource.FromFile("checkbox_false"));
         radioBunttonCheckBox.SetValue(Image.AspectProperty, Aspect.AspectFit);
         radioBunttonCheckBox.SetValue(VisualElement.BackgroundColorProperty, Color.Transparent);
-        radioBunttonCheckBox.SetValue(VisualElement.VerticalOptionsProperty, LayoutOptions.Center);
-        radioBunttonCheckBox.SetValue(VisualElement.HorizontalOptionsProperty, LayoutOptions.Start);
+        radioBunttonCheckBox.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+        radioBunttonCheckBox.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
         radioBunttonCheckBox.SetValue(VisualElement.IsVisibleProperty, false);
         DataTrigger __DataTrigger1 = new DataTrigger(typeof(Image)) {
             Binding = new Binding("AnswerTypeId"), 
@@ -40,8 +40,8 @@ namespace SyroLix.Views.Pages.Cars.Templates {
         radioButtonCircleRadioButton.SetValue(Image.SourceProperty, ImageSource.FromFile("radiobutton_false"));
         radioButtonCircleRadioButton.SetValue(Image.AspectProperty, Aspect.AspectFit);
         radioButtonCircleRadioButton.SetValue(VisualElement.BackgroundColorProperty, Color.Transparent);
-        radioButtonCircleRadioButton.SetValue(VisualElement.VerticalOptionsProperty, LayoutOptions.Center);
-        radioButtonCircleRadioButton.SetValue(VisualElement.HorizontalOptionsProperty, LayoutOptions.Start);
+        radioButtonCircleRadioButton.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+        radioButtonCircleRadioButton.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
         radioButtonCircleRadioButton.SetValue(VisualElement.IsVisibleProperty, false);
         DataTrigger __DataTrigger3 = new DataTrigger(typeof(Image)) {
             Binding = new Binding("AnswerTypeId"), 
@@ -67,10 +67,10 @@ namespace SyroLix.Views.Pages.Cars.Templates {
         descriptionLabel.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
         descriptionLabel.FontFamily = (string)FindStaticResource("SegoeUIRegular");
         descriptionLabel.SetValue(Label.FontSizeProperty, 14.0);
-        descriptionLabel.SetValue(VisualElement.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
-        descriptionLabel.SetValue(VisualElement.VerticalOptionsProperty, LayoutOptions.Center);
+        descriptionLabel.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        descriptionLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
         descriptionLabel.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Start);
-        descriptionLabel.SetValue(VisualElement.MarginProperty, new Thickness(0.0));
+        descriptionLabel.SetValue(View.MarginProperty, new Thickness(0.0));
         descriptionLabel.SetBinding(Label.TextProperty, "Descr");
         descriptionLabel.TextColor = (Color)FindStaticResource("PrimaryTextColor");
         TapGestureRecognizer __TapGestureRecognizer3 = new TapGestureRecognizer();
@@ -104,17 +104,17 @@ namespace SyroLix.Views.Pages.Cars.Templates {
         __rootElement.Children.Add(__StackLayout1);
         Frame __Frame1 = new Frame();
         __Frame1.SetBinding(VisualElement.IsVisibleProperty, "IsText");
-        __Frame1.SetValue(VisualElement.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        __Frame1.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
         __Frame1.SetValue(VisualElement.BackgroundColorProperty, Color.White);
         __Frame1.SetValue(Frame.HasShadowProperty, false);
         __Frame1.BorderColor = (Color)FindStaticResource("BorderColor");
         __Frame1.SetValue(Frame.CornerRadiusProperty, 0f);
-        __Frame1.SetValue(Layout.PaddingProperty, new Thickness(10.0));
+        __Frame1.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(10.0));
         Entry editText = new Entry();
         editText.SetBinding(Entry.TextProperty, "TextValue");
-        editText.SetValue(VisualElement.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
-        editText.SetValue(VisualElement.VerticalOptionsProperty, LayoutOptions.Center);
-        editText.SetValue(VisualElement.MarginProperty, new Thickness(3.0));
+        editText.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        editText.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+        editText.SetValue(View.MarginProperty, new Thickness(3.0));
         editText.FontFamily = (string)FindStaticResource("SegoeUIRegular");
         editText.SetValue(Entry.FontSizeProperty, 14.0);
         editText.PlaceholderColor = (Color)FindStaticResource("SecondaryTextColor");
@@ -124,12 +124,6 @@ namespace SyroLix.Views.Pages.Cars.Templates {
         __Frame1.SetValue(ContentView.ContentProperty, editText);
         __rootElement.Children.Add(__Frame1);
         return __rootElement;
-        }
-
-        private object FindStaticResource(string key) {
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-                return value;
-            return Application.Current.Resources[key];
         }
     }
 }
