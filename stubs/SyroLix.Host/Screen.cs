@@ -18,6 +18,7 @@ namespace SyroLix.Host
     {
         private readonly BlockingCollection<string> _input = new BlockingCollection<string>();
         private readonly List<Element> _numbered = new List<Element>();
+        private readonly List<string> _printed = new List<string>();
         private TaskCompletionSource<string> _answer;
 
         public Action<string> Output { get; set; } = Console.WriteLine;
@@ -59,6 +60,7 @@ namespace SyroLix.Host
         {
             var page = FrontPage();
             _numbered.Clear();
+            _printed.Clear();
             var text = new StringBuilder();
             var title = page == null ? null : Shell.GetTitleView(page);
             text.AppendLine($"== {page?.Title ?? page?.GetType().Name}");
@@ -71,6 +73,7 @@ namespace SyroLix.Host
         {
             var shell = Shell.Current;
             _numbered.Clear();
+            _printed.Clear();
             var text = new StringBuilder("== menu\n");
             WalkTemplate(shell.FlyoutHeader as View, shell.FlyoutHeaderTemplate, shell, text);
             foreach (var item in shell.Items.Where(i => i.IsVisible && Shell.GetFlyoutItemIsVisible(i)))
@@ -106,6 +109,7 @@ namespace SyroLix.Host
         private void Number(Element element, StringBuilder text, int depth, string label)
         {
             _numbered.Add(element);
+            _printed.Add(label);
             text.Append(' ', depth * 2).AppendLine($"{_numbered.Count}. {label}");
         }
 
@@ -194,6 +198,9 @@ namespace SyroLix.Host
                 Walk(view, text, depth + 1);
             }
         }
+
+        /// <summary>The number of the first printed element whose text holds the given text, or 0.</summary>
+        public int NumberOf(string text) => _printed.FindIndex(line => line.Contains(text)) + 1;
 
         private Element Numbered(int n)
         {

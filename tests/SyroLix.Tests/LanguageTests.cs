@@ -1,5 +1,4 @@
 using System;
-using SyroLix.Host;
 using SyroLix.Resources;
 using SyroLix.ViewModels.PagesViewModels;
 using Xamarin.CommunityToolkit.Extensions;
@@ -11,10 +10,8 @@ namespace SyroLix.Tests
     public class LanguageTests
     {
         [Fact]
-        public void ChoosingRussianOnTheLanguageScreenTranslatesShownTexts()
+        public void ChoosingRussianOnTheLanguageScreenTranslatesShownTexts() => AppHost.Run(async () =>
         {
-            HostPlatform.Init();
-            Application.Current = new App();
             var label = new Label();
             label.SetBinding(Label.TextProperty, new TranslateExtension { Text = nameof(AppResources.Common_Label_Cancel) }.ProvideValue(null));
             var vm = new LanguageSelectPageViewModel();
@@ -28,6 +25,6 @@ namespace SyroLix.Tests
             Assert.True(vm.IsRus);
 
             vm.SetLanguageCommand.Execute("en").Subscribe();
-        }
+        });
     }
 }

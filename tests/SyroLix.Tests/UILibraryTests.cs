@@ -11,10 +11,8 @@ namespace SyroLix.Tests
 {
     public class UILibraryTests
     {
-        public UILibraryTests() => Bootstrapper.Bootstrap();
-
         [Fact]
-        public void StateContainerFollowsScreenMode()
+        public void StateContainerFollowsScreenMode() => AppHost.Run(async () =>
         {
             var vm = new BugReportPageViewModel();
             var defaultView = new StackLayout();
@@ -35,10 +33,10 @@ namespace SyroLix.Tests
 
             Assert.Same(loadedView, container.Content);
             Assert.Same(vm, loadedView.BindingContext);
-        }
+        });
 
         [Fact]
-        public async Task EmptyMessageFailsValidationShowsItsMessageAndResets()
+        public void EmptyMessageFailsValidationShowsItsMessageAndResets() => AppHost.Run(async () =>
         {
             var vm = new DealerSubMessageChatPageViewModel();
 
@@ -51,7 +49,7 @@ namespace SyroLix.Tests
 
             Assert.Null(vm.MessageText.IsValid);
             await Until(() => vm.Errors?.Count == 0);
-        }
+        });
 
         private static async Task Until(Func<bool> condition)
         {
