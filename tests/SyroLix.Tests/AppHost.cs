@@ -59,6 +59,32 @@ namespace SyroLix.Tests
             await Program.Settle();
         }
 
+        /// <summary>Signs in with the server's seeded account through the flyout's login popup, then closes what it opened.</summary>
+        public static async Task SignIn()
+        {
+            Screen.ShowMenu();
+            var login = Screen.NumberOf("Login");
+            if (login == 0) return;
+            await Screen.Tap(login);
+            await Program.Settle();
+            await Type("[entry Email address]", "demo@example.com");
+            await Type("[entry Password]", "demo123");
+            await Tap("[button] Login");
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
+            await Program.Settle();
+        }
+
+        /// <summary>Signs out through the flyout's exit button and its confirm.</summary>
+        public static async Task SignOut()
+        {
+            Screen.ShowMenu();
+            var exit = Screen.NumberOf("[image button] exit_menu_icon");
+            if (exit == 0) return;
+            await Screen.Tap(exit);
+            await Program.Settle();
+            await Answer("y");
+        }
+
         /// <summary>Answers the dialog that waits, as the next input line would.</summary>
         public static async Task Answer(string line)
         {
