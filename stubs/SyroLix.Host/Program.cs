@@ -40,6 +40,10 @@ namespace SyroLix.Host
             HostDialogs.Attach(screen);
             var app = new App();
             Application.Current = app;
+            // The app's code reads App.xaml's OnPlatform font names as plain strings: the host, as the
+            // platform, gives each its value for this platform.
+            foreach (var key in app.Resources.Keys.ToList())
+                if (app.Resources[key] is OnPlatform<string> onPlatform) app.Resources[key] = (string)onPlatform;
             if (app.MainPage is Shell shell) HostPlatform.AttachShell(shell);
             app.SendStart();
             return server;
@@ -67,7 +71,7 @@ namespace SyroLix.Host
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine($"! {e.Message}");
+                    Console.WriteLine($"! {(Environment.GetEnvironmentVariable("DBG") != null ? e.ToString() : e.Message)}");
                 }
                 await Settle();
                 // A new page in front is shown at once, so the numbers always name what was printed last.
