@@ -1,0 +1,95 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Services;
+using Xunit;
+using static SyroLix.Tests.AppHost;
+
+namespace SyroLix.Tests
+{
+    public class PartsTests
+    {
+        /// <summary>Signs in, opens the route and closes what popped up after the login.</summary>
+        private static async Task StartAt(string route)
+        {
+            await SignIn();
+            await Go(route);
+            await PopupNavigation.Instance.PopAllAsync();
+        }
+
+        /// <summary>Finds the oil filter for the sedan and opens its dealers.</summary>
+        private static async Task OpenOilFilterDealers()
+        {
+            await StartAt("SparesAndAccessoriesPage");
+            await Type("[entry ]", "Фильтр");
+            await Tap("Фильтр масляный (Седан S)");
+        }
+
+        [Fact]
+        public void TheServiceTabShowsTheUsersSaraCards() => Run(async () =>
+        {
+            await StartAt("//HomePageService");
+            await Tap("SARA-Service Appointment");
+            var page = Show();
+            Assert.Contains("SARA-0000-0501", page);
+            Assert.Contains("Помощь на дорогах (премиум)", page);
+        });
+
+        [Fact]
+        public void OpeningACommunityHandsItsLinkToTheLauncher() => Run(async () =>
+        {
+            await Go("//CommunityPage");
+            await Tap("Клуб владельцев седана S");
+            Assert.Equal("[request] open https://club-s.example", Printed.Last());
+            await Tap("[button] Telegram");
+            Assert.Equal("[request] open https://t.me/examplebrand", Printed.Last());
+        });
+
+        [Fact]
+        public void APartFoundIsAddedToTheBasketFromADealerAndOrdered() => Run(async () =>
+        {
+            await StartAt("SparesAndAccessoriesPage");
+            await Tap("[button] Accessories");
+            await Type("[entry ]", "Фаркоп");
+            Assert.Contains("AC1026", Show());
+            await OpenOilFilterDealers();
+            Assert.Contains("Нева Моторс", Show());
+            await Tap("Автоцентр Север (Юг)");
+            await Tap("[button] Add to basket");
+            await Tap("[button] Go to basket");
+            await Tap("[image button] part_count_plus");
+            Assert.Contains("Total 2 Items 1,080 ₽", Show());
+            await Tap("[button] Checkout");
+            await Type("[editor Comments]", "Позвоните утром");
+            await Tap("[button] Create order");
+            await Answer("y");
+            Assert.Contains("[alert] : Заказ №", Printed.Last());
+            await Answer("");
+            var page = Show();
+            Assert.StartsWith("== OrderCompletedPage", page);
+            Assert.Contains("Москва, Варшавское ш., 40", page);
+        });
+
+        [Fact]
+        public void NoPartIsAddedToTheBasketBeforeADealerIsChosen() => Run(async () =>
+        {
+            await OpenOilFilterDealers();
+            await Tap("[button] Add to basket");
+            Assert.StartsWith("[alert]", Printed.Last());
+            await Answer("");
+            Assert.Contains("[button] Add to basket", Show());
+        });
+
+        [Fact]
+        public void LoweringAQuantityOfOneRemovesTheRowOnceConfirmed() => Run(async () =>
+        {
+            await OpenOilFilterDealers();
+            await Tap("Нева Моторс");
+            await Tap("[button] Add to basket");
+            await Tap("[button] Go to basket");
+            await Tap("[image button] part_count_minus");
+            Assert.StartsWith("[confirm]", Printed.Last());
+            await Answer("y");
+            Assert.DoesNotContain("Нева Моторс", Show());
+        });
+    }
+}
