@@ -72,6 +72,8 @@ namespace ApiServer
             builder.Services.AddSingleton<IHostLifetime, NoLifetime>();
             builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, 0));
             server._app = builder.Build();
+            // A real backend answers over a network: no answer is back before the app waits for it.
+            server._app.Use(async (context, next) => { await Task.Delay(2); await next(); });
             server.MapRoutes();
             await server._app.StartAsync();
             server.BaseUrl = server._app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
