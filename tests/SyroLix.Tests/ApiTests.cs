@@ -40,6 +40,7 @@ namespace SyroLix.Tests
             Assert.True(contacts.IsSuccess);
             Assert.NotEqual("", await Users.AccessTokenObservable.FirstAsync());
             Assert.Equal(Constants.SERVER_ERROR_CODE_403, client.ErrorCode);
+            Assert.Equal("Доступ запрещён", client.Error);
         });
 
         [Fact]

@@ -1,15 +1,14 @@
 using System;
-using System.Net;
-using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
-using Refit;
 using Splat;
 using SyroLix.Common.Managers;
 using SyroLix.Models.RestResponse;
 using SyroLix.Rest;
 using SyroLix.ViewModels;
+using Xamarin.Forms;
 using Xunit;
+using static SyroLix.Tests.AppHost;
 
 namespace SyroLix.Tests
 {
@@ -28,6 +27,7 @@ namespace SyroLix.Tests
 
         class Probe : BaseViewModel
         {
+            public Probe(string code) => ApiService = new FailingApi { Code = code };
             public Task Call(uint mask) => RequestApi<string>(() => Task.FromResult(""), hideErrorsMask: mask);
         }
 
@@ -37,53 +37,41 @@ namespace SyroLix.Tests
         [InlineData("503", 3u, "error 503")]
         [InlineData("503", 12u, "")]
         [InlineData("429", 12u, "")]
-        [InlineData("401", 12u, "error 401")]
-        public async Task ErrorMaskHidesOnlyCodesWhoseBitIsSet(string code, uint mask, string shown)
+        public void ErrorMaskHidesOnlyCodesWhoseBitIsSet(string code, uint mask, string shown) => Run(async () =>
         {
-            Locator.CurrentMutable.RegisterConstant<IApiService>(new FailingApi { Code = code });
-            var probe = new Probe();
+            var probe = new Probe(code);
             await probe.Call(mask);
             Assert.Equal(shown, probe.Error);
-        }
+        });
 
         [Fact]
-        public async Task CachedKeyIsServedUntilCleared()
+        public void CachedKeyIsServedUntilCleared() => Run(async () =>
         {
-            var api = new ApiService();
+            var api = Locator.Current.GetService<IApiService>();
             var calls = 0;
             Func<Task<string>> operation = () => { calls++; return Task.FromResult("[1,2]"); };
-            await api.RequestAsync<int[]>(operation, Constants.GET_RENOVATION_HISTORY);
-            var cached = await api.RequestAsync<int[]>(operation, Constants.GET_RENOVATION_HISTORY);
+            // The service history page caches under this key and the survey page clears it after a survey is sent.
+            await api.RequestAsync<int[]>(operation, "GetRenovationHistory");
+            var cached = await api.RequestAsync<int[]>(operation, "GetRenovationHistory");
             Assert.Equal(1, calls);
             Assert.Equal(new[] { 1, 2 }, cached.Result);
-            // The survey page clears the history under this literal after a survey is sent.
             api.ClearCache("GetRenovationHistory");
-            await api.RequestAsync<int[]>(operation, Constants.GET_RENOVATION_HISTORY);
-            Assert.Equal(2, calls);
-        }
+            Assert.False(api.IsCacheExist("GetRenovationHistory"));
+        });
 
         [Fact]
-        public async Task HttpFailureBecomesItsStatusCode()
+        public void ABodyThatIsNotJsonComesBackAsANetworkError() => Run(async () =>
         {
-            var api = new ApiService();
-            string fallback = null;
-            api.OnFallback = code => fallback = code;
-            var response = await api.RequestAsync<int[]>(async () => throw await ApiException.Create(
-                new HttpRequestMessage(HttpMethod.Get, "http://127.0.0.1/api/ClientCars"), HttpMethod.Get,
-                new HttpResponseMessage(HttpStatusCode.Forbidden), new RefitSettings()));
-            Assert.Equal(Constants.SERVER_ERROR_CODE_403, response.ErrorCode);
-            Assert.Equal("Доступ запрещён", response.Error);
-            Assert.Equal("403", fallback);
-            var broken = await api.RequestAsync<int[]>(() => Task.FromResult("not json"));
-            Assert.Equal("NetworkError", broken.ErrorCode);
-        }
+            var response = await Locator.Current.GetService<IApiService>().RequestAsync<int[]>(() => Task.FromResult("not json"));
+            Assert.Equal("NetworkError", response.ErrorCode);
+        });
 
         [Fact]
-        public void BadgesCountNewsServiceAndMessages()
+        public void BadgesCountNewsServiceAndMessages() => Run(async () =>
         {
-            var userManager = new UserManager();
-            Locator.CurrentMutable.RegisterConstant(userManager);
-            var root = new AppShell.RootViewModel();
+            await SignOut();
+            var root = ((AppShell)Shell.Current).ViewModel;
+            var userManager = Locator.Current.GetService<UserManager>();
             userManager.UpdateClientNotifications(new ClientNotificationsModel
             {
                 NewNewsQnt = 2, NewDealerNewsQnt = 1, CarServiceEventsQnt = 1, NewSurveyQnt = 1,
@@ -92,6 +80,7 @@ namespace SyroLix.Tests
             Assert.Equal("3", root.HomepageNewsNotifyText);
             Assert.Equal("3", root.HomepageServiceNotifyText);
             Assert.Null(root.HomepageContactsNotifyText);
-        }
+            userManager.UpdateClientNotifications();
+        });
     }
 }

@@ -1,27 +1,27 @@
-using System;
 using System.Reactive.Linq;
+using System.Threading.Tasks;
+using Splat;
 using SyroLix.Common.Managers;
 using Xunit;
+using static SyroLix.Tests.AppHost;
 
 namespace SyroLix.Tests
 {
     public class SessionTests
     {
         [Fact]
-        public void TokensSavedByUserManagerAreThereAfterARestart()
+        public void TheSignedInSessionIsThereAfterARestart() => Run(async () =>
         {
-            var access = "access-" + Guid.NewGuid();
-            var refresh = "refresh-" + Guid.NewGuid();
-            var before = new UserManager();
-            before.Subscribe();
-            before.UpdateAccessToken(access);
-            before.UpdateRefreshToken(refresh);
+            await SignIn();
+            var running = Locator.Current.GetService<UserManager>();
 
-            var after = new UserManager();
+            // A restarted app builds its user manager afresh from what the running one saved.
+            var restarted = new UserManager();
 
-            Assert.Equal(access, after.AccessTokenObservable.FirstAsync().Wait());
-            Assert.Equal(refresh, after.RefreshTokenObservable.FirstAsync().Wait());
-            Assert.True(after.IsAuthorisedObservable.FirstAsync().Wait());
-        }
+            Assert.Equal(await running.AccessTokenObservable.FirstAsync(), await restarted.AccessTokenObservable.FirstAsync());
+            Assert.Equal(await running.RefreshTokenObservable.FirstAsync(), await restarted.RefreshTokenObservable.FirstAsync());
+            Assert.True(await restarted.IsAuthorisedObservable.FirstAsync());
+            await SignOut();
+        });
     }
 }
