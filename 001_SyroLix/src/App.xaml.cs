@@ -20,6 +20,10 @@ namespace SyroLix
         public App()
         {
             InitializeComponent();
+            // The view pieces read the font keys as plain strings, so each one is resolved for
+            // this platform once here.
+            foreach (var key in System.Linq.Enumerable.ToList(Resources.Keys))
+                if (Resources[key] is OnPlatform<string> font) Resources[key] = (string)font;
 
             // These options are shared app-wide. Nulls are left out when writing, names match in
             // any case, and enums use their names.
