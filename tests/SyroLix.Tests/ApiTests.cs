@@ -58,13 +58,14 @@ namespace SyroLix.Tests
             var refreshes = 0;
             using (Users.RefreshTokenObservable.Skip(1).Subscribe(_ => refreshes++))
             {
-            Server.ExpireAccessTokens();
+                Server.ExpireAccessTokens();
                 client = await Api.RequestAsync<ClientInfoModel>(() => Client.ClientInfo());
             }
             Assert.Equal("Иван Петров", client.Result.Description);
             Assert.Equal(1, refreshes);
             Assert.NotEqual(tokens.AccessToken, await Users.AccessTokenObservable.FirstAsync());
             Assert.Equal(tokens.RefreshToken, await Users.RefreshTokenObservable.FirstAsync());
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
             await SignOut();
         });
 
