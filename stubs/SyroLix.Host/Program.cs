@@ -71,7 +71,7 @@ namespace SyroLix.Host
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine($"! {(Environment.GetEnvironmentVariable("DBG") != null ? e.ToString() : e.Message)}");
+                    Console.WriteLine($"! {e.Message}");
                 }
                 await Settle();
                 // A new page in front is shown at once, so the numbers always name what was printed last.
