@@ -122,6 +122,7 @@ namespace SyroLix.Host
                     var spans = label.FormattedText?.Spans.Select(s => s.Text);
                     var value = spans != null ? string.Concat(spans) : label.Text;
                     if (!string.IsNullOrWhiteSpace(value)) Number(label, text, depth, value.Trim());
+                    else if (label.GestureRecognizers.Count > 0) Number(label, text, depth, "[tap]");
                     return;
                 case Entry entry:
                     Number(entry, text, depth, $"[entry {entry.Placeholder}] {(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? "***" : entry.Text)}");

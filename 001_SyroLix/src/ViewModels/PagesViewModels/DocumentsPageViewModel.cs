@@ -221,8 +221,8 @@ namespace SyroLix.ViewModels.PagesViewModels
                     if (!string.IsNullOrEmpty(tempFilePath))
                     {
                         bool confirmed = await Confirms.Handle(new ConfirmArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_FileSaveSuccessfully).Localized,
-                                                                               new LocalizedString(() => AppResources.Common_Label_No).Localized,
-                                                                               new LocalizedString(() => AppResources.Common_Label_Yes).Localized));
+                                                                               new LocalizedString(() => AppResources.Common_Label_Yes).Localized,
+                                                                               new LocalizedString(() => AppResources.Common_Label_No).Localized));
 
                         if (confirmed)
                         {

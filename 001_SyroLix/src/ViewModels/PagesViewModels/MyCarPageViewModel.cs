@@ -123,6 +123,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                 // After a reload the shown car goes back to the first one, or to null when the
                 // list is empty.
                 FirstCar = src.FirstOrDefault ();
+                CurrentCarPosition = 0;
             })            
             .DisposeWith(SubscriptionDisposables);
         }

@@ -28,7 +28,7 @@ namespace SyroLix.Views.Pages.ServiceRecord
             {
                 var result = await DisplayPromptAsync("", "FromServiceAppointment_Label_WishDate".TryTranslate(),
                     initialValue: ViewModel.WishDate.ToString("dd.MM.yyyy"));
-                if (DateTime.TryParse(result, out var date))
+                if (DateTime.TryParseExact(result, "dd.MM.yyyy", null, System.Globalization.DateTimeStyles.None, out var date))
                 {
                     ViewModel.WishDate = date;
                 }
