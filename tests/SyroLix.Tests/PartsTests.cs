@@ -8,13 +8,18 @@ namespace SyroLix.Tests
 {
     public class PartsTests
     {
-        /// <summary>Signs in, opens the route and closes what popped up after the login.</summary>
+        /// <summary>Signs in, opens the route from the Service tab's root and closes what popped up after the login.</summary>
         private static async Task StartAt(string route)
         {
             await SignIn();
+            await Go("//HomePageService");
+            await Xamarin.Forms.Shell.Current.Navigation.PopToRootAsync();
             await Go(route);
             await PopupNavigation.Instance.PopAllAsync();
         }
+
+        /// <summary>Leaves the Service tab at its root for the tests that start there.</summary>
+        private static Task BackToTheServiceTab() => Xamarin.Forms.Shell.Current.Navigation.PopToRootAsync();
 
         /// <summary>Finds the oil filter for the sedan and opens its dealers.</summary>
         private static async Task OpenOilFilterDealers()
@@ -67,6 +72,8 @@ namespace SyroLix.Tests
             var page = Show();
             Assert.StartsWith("== OrderCompletedPage", page);
             Assert.Contains("Москва, Варшавское ш., 40", page);
+            await Tap("[button] ЗАВЕРШИТЬ");
+            Assert.StartsWith("== HomePageService", Show());
         });
 
         [Fact]
@@ -77,6 +84,7 @@ namespace SyroLix.Tests
             Assert.StartsWith("[alert]", Printed.Last());
             await Answer("");
             Assert.Contains("[button] Add to basket", Show());
+            await BackToTheServiceTab();
         });
 
         [Fact]
@@ -90,6 +98,7 @@ namespace SyroLix.Tests
             Assert.StartsWith("[confirm]", Printed.Last());
             await Answer("y");
             Assert.DoesNotContain("Нева Моторс", Show());
+            await BackToTheServiceTab();
         });
     }
 }
