@@ -64,6 +64,22 @@ namespace ApiServer
                     t.Expires = DateTime.MinValue;
         }
 
+        /// <summary>The push tokens the accounts' devices have sent and not deleted.</summary>
+        public string[] PushTokens()
+        {
+            lock (_state)
+                return _state.Users.SelectMany(u => u.PushTokens).Select(t => t.Token).ToArray();
+        }
+
+        /// <summary>Gives each account its cars as seeded, so a test that changes or deletes one leaves them to the next.</summary>
+        public void RestoreCars()
+        {
+            var seeded = new State();
+            lock (_state)
+                foreach (var user in _state.Users)
+                    user.Cars = seeded.Users.First(u => u.Id == user.Id).Cars;
+        }
+
         public static async Task<Server> StartAsync()
         {
             var server = new Server();

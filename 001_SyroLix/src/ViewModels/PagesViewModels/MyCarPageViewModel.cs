@@ -236,7 +236,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                                     // ErrorInfo, which drops the deleted car from the cache.
                                     if (string.IsNullOrEmpty(respond.ErrorInfo))
                                     {
-                                        await ReloadContentCommand.Execute ();
+                                        await ReloadContentCommand.Execute (true);
                                     }
                                 }
                             }
