@@ -118,7 +118,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __StackLayout_5.Children.Add(__Frame_1);
                 __Grid_1.SetValue(global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness(0.0, 0.0, 0.0, 0.0));
                 __Label_1.SetValue(global::Xamarin.Forms.Label.LineBreakModeProperty, global::Xamarin.Forms.LineBreakMode.WordWrap);
-                __Label_1.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIBold"];
+                __Label_1.FontFamily = (string)__resources["SegoeUIBold"];
                 __Label_1.SetValue(global::Xamarin.Forms.Label.FontAttributesProperty,
                     new global::Xamarin.Forms.FontAttributesConverter().ConvertFromInvariantString("Bold"));
                 __Label_1.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
@@ -156,7 +156,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Label_4.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 __Label_4.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
                 __Label_4.SetValue(global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness(0.0, 0.0, 0.0, 0.0));
-                __Label_4.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_4.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_4.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_4.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -167,7 +167,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Label_3.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 __Label_3.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
                 __Label_3.SetValue(global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness(0.0, 0.0, 0.0, 0.0));
-                __Label_3.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_3.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_3.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_3.SetValue(global::Xamarin.Forms.Label.LineBreakModeProperty, global::Xamarin.Forms.LineBreakMode.WordWrap);
@@ -178,7 +178,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_3.Children.Add(__Label_3);
                 __Label_2.SetValue(global::Xamarin.Forms.Grid.RowProperty, 1);
                 __Label_2.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
-                __Label_2.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_2.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_2.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_2.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -190,7 +190,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_3.Children.Add(__Label_2);
                 __Label_6.SetValue(global::Xamarin.Forms.Grid.RowProperty, 1);
                 __Label_6.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
-                __Label_6.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_6.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_6.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_6.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -223,7 +223,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_3.Children.Add(__ActivityIndicator_1);
                 __Label_7.SetValue(global::Xamarin.Forms.Grid.RowProperty, 2);
                 __Label_7.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
-                __Label_7.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_7.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_7.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_7.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -239,7 +239,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __StackLayout_6.SetValue(global::Xamarin.Forms.StackLayout.OrientationProperty, global::Xamarin.Forms.StackOrientation.Horizontal);
                 __StackLayout_6.SetValue(global::Xamarin.Forms.View.MarginProperty, new global::Xamarin.Forms.Thickness(0.0, 0.0, 0.0, 0.0));
                 __StackLayout_6.SetValue(global::Xamarin.Forms.Layout.PaddingProperty, new global::Xamarin.Forms.Thickness(0.0));
-                __Label_10.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_10.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_10.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_10.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -256,7 +256,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_3.Children.Add(__StackLayout_6);
                 __Label_14.SetValue(global::Xamarin.Forms.Grid.RowProperty, 3);
                 __Label_14.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
-                __Label_14.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_14.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_14.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_14.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -268,7 +268,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_3.Children.Add(__Label_14);
                 __Label_15.SetValue(global::Xamarin.Forms.Grid.RowProperty, 3);
                 __Label_15.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
-                __Label_15.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_15.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_15.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
                 __Label_15.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -315,7 +315,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Label_8.SetBinding(global::Xamarin.Forms.Label.TextProperty, __BindingBase_20);
                 __Label_8.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("16"));
-                __Label_8.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_8.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_8.TextColor = (global::Xamarin.Forms.Color)__resources["SecondaryTextColor"];
                 __Label_8.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
                 __Label_8.SetValue(global::Xamarin.Forms.View.VerticalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Center);
@@ -355,7 +355,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 global::Xamarin.Forms.BindingBase __BindingBase_25 = __TranslateExtension_7.ProvideValue(null);
                 __Label_11.SetBinding(global::Xamarin.Forms.Label.TextProperty, __BindingBase_25);
                 __Label_11.SetValue(global::Xamarin.Forms.Label.LineBreakModeProperty, global::Xamarin.Forms.LineBreakMode.WordWrap);
-                __Label_11.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIBold"];
+                __Label_11.FontFamily = (string)__resources["SegoeUIBold"];
                 __Label_11.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("14"));
                 __Label_11.SetValue(global::Xamarin.Forms.Label.TextColorProperty, global::Xamarin.Forms.Color.Red);
@@ -383,7 +383,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_2.ColumnDefinitions.Add(__ColumnDefinition_5);
                 __Label_9.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 __Label_9.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 0);
-                __Label_9.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_9.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_9.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
                 __Label_9.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.Start);
@@ -395,7 +395,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 __Grid_2.Children.Add(__Label_9);
                 __Label_13.SetValue(global::Xamarin.Forms.Grid.RowProperty, 0);
                 __Label_13.SetValue(global::Xamarin.Forms.Grid.ColumnProperty, 1);
-                __Label_13.FontFamily = (global::Xamarin.Forms.OnPlatform<string>)__resources["SegoeUIRegular"];
+                __Label_13.FontFamily = (string)__resources["SegoeUIRegular"];
                 __Label_13.SetValue(global::Xamarin.Forms.Label.FontSizeProperty,
                     new global::Xamarin.Forms.FontSizeConverter().ConvertFromInvariantString("12"));
                 __Label_13.SetValue(global::Xamarin.Forms.View.HorizontalOptionsProperty, global::Xamarin.Forms.LayoutOptions.End);

@@ -64,7 +64,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 Grid.SetColumn(description, 0);
                 // The font and text colour are looked up when the row is built, so changing these
                 // resources later does not restyle existing rows.
-                description.FontFamily = (OnPlatform<string>)FindStaticResource("SegoeUIRegular");
+                description.FontFamily = (string)FindStaticResource("SegoeUIRegular");
                 description.FontSize = 14;
                 description.HorizontalOptions = LayoutOptions.Start;
                 description.VerticalOptions = LayoutOptions.Center;

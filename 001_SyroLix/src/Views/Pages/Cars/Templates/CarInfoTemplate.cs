@@ -17,14 +17,14 @@ namespace SyroLix.Views.Pages.Cars.Templates
 
 				var docNumberLabel = new Label();
 				docNumberLabel.SetBinding(Label.TextProperty, "DocNumber");
-				docNumberLabel.FontFamily = (OnPlatform<string>)FindStaticResource("SegoeUIBold");
+				docNumberLabel.FontFamily = (string)FindStaticResource("SegoeUIBold");
 				docNumberLabel.FontSize = 14;
 				docNumberLabel.TextColor = (Color)FindStaticResource("SecondaryTextColor");
 				layout.Children.Add(docNumberLabel);
 
 				var headerLabel = new Label();
 				headerLabel.SetBinding(Label.TextProperty, "Header");
-				headerLabel.FontFamily = (OnPlatform<string>)FindStaticResource("SegoeUIRegular");
+				headerLabel.FontFamily = (string)FindStaticResource("SegoeUIRegular");
 				headerLabel.FontSize = 14;
 				headerLabel.TextColor = (Color)FindStaticResource("PrimaryTextColor");
 				layout.Children.Add(headerLabel);
@@ -34,7 +34,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
 				// no extra space below the title.
 				notesLabel.SetBinding(VisualElement.IsVisibleProperty, "Notes", converter: new IsNotNullOrEmptyConverter());
 				notesLabel.SetBinding(Label.TextProperty, "Notes");
-				notesLabel.FontFamily = (OnPlatform<string>)FindStaticResource("SegoeUIRegular");
+				notesLabel.FontFamily = (string)FindStaticResource("SegoeUIRegular");
 				notesLabel.FontSize = 14;
 				notesLabel.TextColor = (Color)FindStaticResource("PrimaryTextColor");
 				layout.Children.Add(notesLabel);
