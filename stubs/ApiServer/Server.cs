@@ -64,6 +64,19 @@ namespace ApiServer
                     t.Expires = DateTime.MinValue;
         }
 
+        /// <summary>Whether an account holds the push token.</summary>
+        public bool HasPushToken(string token)
+        {
+            lock (_state) return _state.Users.Any(u => u.PushTokens.Any(t => t.Token == token));
+        }
+
+        /// <summary>Puts the seeded account back, as seeded, when it was deleted.</summary>
+        public void RestoreSeededAccount()
+        {
+            lock (_state)
+                if (!_state.Users.Any(u => u.Id == 1)) _state.Users.Add(_state.SeedUser());
+        }
+
         public static async Task<Server> StartAsync()
         {
             var server = new Server();

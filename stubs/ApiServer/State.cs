@@ -244,7 +244,7 @@ namespace ApiServer
             Users.Add(SeedUser());
         }
 
-        User SeedUser()
+        public User SeedUser()
         {
             var u = new User { Id = 1, Email = "demo@example.com", Password = "demo123", Name = "Иван Петров", Sex = "М", Birthday = "14.02.1985", Dealer = Dealers[0] };
             u.Cars.Add(new Car { carId = 501, FamilyId = 1, vinNumber = "XTS00000000000501", CarDescr = "Седан S 1.6 AT", ColorDescr = "Белый", ColorValue = "#FFFFFF",

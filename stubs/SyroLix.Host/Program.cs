@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Security;
 using System.Threading;
 using System.Threading.Tasks;
 using Plugin.FirebasePushNotification;
@@ -15,6 +17,9 @@ namespace SyroLix.Host
     public static class Program
     {
         private static int _requestsInFlight;
+
+        /// <summary>The mail server stand-in the app's mail goes to.</summary>
+        public static MailServer.Server Mail { get; private set; }
 
         public static int Main(string[] args)
         {
@@ -37,6 +42,12 @@ namespace SyroLix.Host
             var server = await ApiServer.Server.StartAsync();
             Environment.SetEnvironmentVariable("SYROLIX_BASE_HOST", server.BaseUrl);
             Environment.SetEnvironmentVariable("SYROLIX_GUEST_BASE_HOST", server.BaseUrl);
+            Mail = await MailServer.Server.StartAsync();
+            Mail.Received += m => MainLoop.Current.Post(() => screen.Output($"[mail] to {m.To}: {m.Subject}\n{m.TextBody}"));
+            Environment.SetEnvironmentVariable("SYROLIX_SMTP_HOST", "127.0.0.1");
+            Environment.SetEnvironmentVariable("SYROLIX_SMTP_PORT", Mail.Port.ToString());
+            // The phone trusts the real mail server's certificate; here the mail goes to the local one.
+            ServicePointManager.ServerCertificateValidationCallback = (s, c, chain, errors) => errors == SslPolicyErrors.None || c.GetCertHashString() == Mail.Certificate.GetCertHashString();
             HostDialogs.Attach(screen);
             var app = new App();
             Application.Current = app;
@@ -74,6 +85,7 @@ namespace SyroLix.Host
                 if (Screen.FrontPage() != front && parts[0] != "show" && parts[0] != "menu") screen.Show();
             }
             await server.StopAsync();
+            await Mail.StopAsync();
         }
 
         private static async Task Execute(Screen screen, string[] parts)

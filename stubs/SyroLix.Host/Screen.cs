@@ -157,6 +157,9 @@ namespace SyroLix.Host
                 case TimePicker time:
                     Number(time, text, depth, $"[time] {time.Time}");
                     return;
+                case WebView web:
+                    Number(web, text, depth, $"[web] {(web.Source as UrlWebViewSource)?.Url}");
+                    return;
                 case ItemsView items:
                     WalkItems(items, items.ItemsSource, items.ItemTemplate, text, depth);
                     return;

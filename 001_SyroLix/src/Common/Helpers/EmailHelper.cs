@@ -35,7 +35,7 @@ namespace SyroLix.Common.Helpers
             string receiver = "app-receiver@mail.example";
             string fromAddr = "app-sender@mail.example"; 
             string passwordSender = "<SMTP_PASSWORD>";
-            string smtpHost = "smtp.yandex.ru";
+            string smtpHost = Environment.GetEnvironmentVariable("SYROLIX_SMTP_HOST") ?? "smtp.yandex.ru";
 
             mail.From = new MailAddress(fromAddr);
             mail.To.Add(receiver);
@@ -43,7 +43,7 @@ namespace SyroLix.Common.Helpers
             mail.Body = text;
             mail.DeliveryNotificationOptions = DeliveryNotificationOptions.Delay | DeliveryNotificationOptions.OnFailure | DeliveryNotificationOptions.OnSuccess;
 
-            SmtpClient client = new SmtpClient(smtpHost, 587);
+            SmtpClient client = new SmtpClient(smtpHost, int.Parse(Environment.GetEnvironmentVariable("SYROLIX_SMTP_PORT") ?? "587"));
 
             string username = fromAddr;
             string password = passwordSender;

@@ -131,6 +131,7 @@ namespace SyroLix.Common.Managers
             await Task.Delay(350);
             AccessTokenSubject.OnNext(Settings.AccessTokenDefault);
             _refreshTokenSubject.OnNext(Settings.RefreshTokenDefault);
+            _pushEnabledSubject.OnNext(Settings.IsPushEnabled);
             _isLogoutNow = false;
             UpdateClientInfo(null);
         }

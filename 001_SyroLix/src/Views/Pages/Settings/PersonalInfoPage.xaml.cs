@@ -11,6 +11,7 @@ namespace SyroLix.Views.Pages.Settings
         public PersonalInfoPage()
         {
             InitializeComponent();
+            PageTitle.BindingContext = BindingContext;
         }
 
         /// <summary>

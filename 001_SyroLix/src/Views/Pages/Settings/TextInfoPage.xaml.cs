@@ -13,6 +13,7 @@ namespace SyroLix.Views.Pages.Settings
 		public TextInfoPage()
 		{
 			InitializeComponent();
+			PageTitle.BindingContext = BindingContext;
 		}
 
 		public string TitleText
