@@ -15,6 +15,13 @@ namespace SyroLix.Tests
 {
     public class SettingsTests
     {
+        /// <summary>Closes what popups are open and goes to the settings.</summary>
+        static async Task OpenSettings()
+        {
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
+            await Go("//SettingsPage");
+        }
+
         /// <summary>Waits past the push switch's input delay, then for the app's requests.</summary>
         static async Task AfterInputDelay()
         {
@@ -25,7 +32,7 @@ namespace SyroLix.Tests
         [Fact]
         public void TheDarkThemeIsChosenAndKeptInThePreferencesFile() => Run(async () =>
         {
-            await Go("//SettingsPage");
+            await OpenSettings();
             await Go("ColorThemeSelectPage");
             Show();
             await AppHost.Screen.Tap(AppHost.Screen.NumberOf("Dark") + 1);
@@ -42,7 +49,7 @@ namespace SyroLix.Tests
             ((FirebasePushNotificationManager)CrossFirebasePushNotification.Current).RaiseTokenRefresh("settings-push-token");
             await Program.Settle();
             Assert.True(Server.HasPushToken("settings-push-token"));
-            await Go("//SettingsPage");
+            await OpenSettings();
             await Tap("Push notifications");
             Assert.Contains("[switch] on", Show());
             await Tap("[switch]");
@@ -57,7 +64,7 @@ namespace SyroLix.Tests
         public void AgreeingToPersonalDataIsSavedAndDeletingTheAccountEndsTheSession() => Run(async () =>
         {
             await SignIn();
-            await Go("//SettingsPage");
+            await OpenSettings();
             await Tap("Personal data");
             Assert.Contains("Согласие на обработку персональных данных", Show());
             await Tap("[image button] tick_icon");
@@ -90,7 +97,7 @@ namespace SyroLix.Tests
         [Fact]
         public void AboutShowsTheVersionAndOpensATextPageFromThePackage() => Run(async () =>
         {
-            await Go("//SettingsPage");
+            await OpenSettings();
             await Tap("About");
             Assert.Matches(@"v\. \d+\.\d+", Show());
             var about = (AboutPage)Shell.Current.CurrentPage;
@@ -104,7 +111,7 @@ namespace SyroLix.Tests
         [Fact]
         public void ABugReportIsMailedWithItsTextAndAnInvalidEmailIsRefused() => Run(async () =>
         {
-            await Go("//SettingsPage");
+            await OpenSettings();
             await Tap("About");
             await Tap("Report a bug");
             await Type("[editor Текст сообщения]", "Экран новостей не обновляется");
@@ -126,7 +133,7 @@ namespace SyroLix.Tests
         [Fact]
         public void TheWebPageOpensWithItsAddress() => Run(async () =>
         {
-            await Go("//SettingsPage");
+            await OpenSettings();
             var web = await Models.Interactions.Navigate.Handle("WebPage") as WebPageViewModel;
             web.Title = "Parts";
             web.Url = "https://parts-shop.example";
