@@ -64,20 +64,25 @@ namespace ApiServer
                     t.Expires = DateTime.MinValue;
         }
 
-        /// <summary>The push tokens the accounts' devices have sent and not deleted.</summary>
-        public string[] PushTokens()
+        /// <summary>Whether an account holds the push token.</summary>
+        public bool HasPushToken(string token)
+        {
+            lock (_state) return _state.Users.Any(u => u.PushTokens.Any(t => t.Token == token));
+        }
+
+        /// <summary>Puts the seeded account back, as seeded, when it was deleted.</summary>
+        public void RestoreSeededAccount()
         {
             lock (_state)
-                return _state.Users.SelectMany(u => u.PushTokens).Select(t => t.Token).ToArray();
+                if (!_state.Users.Any(u => u.Id == 1)) _state.Users.Add(_state.SeedUser());
         }
 
         /// <summary>Gives each account its cars as seeded, so a test that changes or deletes one leaves them to the next.</summary>
         public void RestoreCars()
         {
-            var seeded = new State();
             lock (_state)
                 foreach (var user in _state.Users)
-                    user.Cars = seeded.Users.First(u => u.Id == user.Id).Cars;
+                    user.Cars = _state.SeedUser().Cars;
         }
 
         public static async Task<Server> StartAsync()

@@ -74,7 +74,7 @@ namespace SyroLix.Tests
             var push = (FirebasePushNotificationManager)CrossFirebasePushNotification.Current;
             push.RaiseTokenRefresh("token-account-test");
             await SyroLix.Host.Program.Settle();
-            Assert.Contains("token-account-test", Server.PushTokens());
+            Assert.True(Server.HasPushToken("token-account-test"));
             push.RaiseNotificationOpened(new System.Collections.Generic.Dictionary<string, object> { ["gls_csi"] = "7002" });
             await SyroLix.Host.Program.Settle();
             var page = Show();
