@@ -195,7 +195,8 @@ namespace ApiServer
                 N(1, 0, "12.05.2024", "Обновление мобильного приложения", "В приложении появилась корзина запчастей."),
                 N(1, 0, "30.04.2024", "Весенний сервис", "Проверьте автомобиль после зимы.", video: "https://www.youtube.com/watch?v=spring"),
                 N(1, 0, "15.04.2024", "Продлена гарантия", "Гарантия на новые автомобили — 5 лет."),
-                N(1, 0, "01.04.2024", "Седан S: итоги года", "Седан S стал самым продаваемым в своём классе."),
+                // A video the app plays itself; nothing listens on the discard port, so the player gets no stream.
+                N(1, 0, "01.04.2024", "Седан S: итоги года", "Седан S стал самым продаваемым в своём классе.", video: "http://127.0.0.1:9/sedan-s.mp4"),
                 N(1, 0, "10.03.2024", "Сервисная кампания", "Обновление ПО блока управления двигателем."),
                 N(2, 1, "18.05.2024", "Скидка на шиномонтаж", "До конца мая шиномонтаж со скидкой 20%."),
                 N(2, 1, "02.05.2024", "Новый сервисный пост", "Открыт пост экспресс-обслуживания."),
@@ -244,7 +245,7 @@ namespace ApiServer
             Users.Add(SeedUser());
         }
 
-        User SeedUser()
+        public User SeedUser()
         {
             var u = new User { Id = 1, Email = "demo@example.com", Password = "demo123", Name = "Иван Петров", Sex = "М", Birthday = "14.02.1985", Dealer = Dealers[0] };
             u.Cars.Add(new Car { carId = 501, FamilyId = 1, vinNumber = "XTS00000000000501", CarDescr = "Седан S 1.6 AT", ColorDescr = "Белый", ColorValue = "#FFFFFF",

@@ -158,6 +158,9 @@ namespace SyroLix.Host
                 case TimePicker time:
                     Number(time, text, depth, $"[time] {time.Time}");
                     return;
+                case WebView web:
+                    Number(web, text, depth, $"[web] {(web.Source as UrlWebViewSource)?.Url}");
+                    return;
                 case ItemsView items:
                     var structured = items as StructuredItemsView;
                     WalkPart(structured?.Header as View, items, text, depth);
