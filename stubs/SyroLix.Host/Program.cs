@@ -51,10 +51,6 @@ namespace SyroLix.Host
             HostDialogs.Attach(screen);
             var app = new App();
             Application.Current = app;
-            // The app's code reads App.xaml's OnPlatform font names as plain strings: the host, as the
-            // platform, gives each its value for this platform.
-            foreach (var key in app.Resources.Keys.ToList())
-                if (app.Resources[key] is OnPlatform<string> onPlatform) app.Resources[key] = (string)onPlatform;
             if (app.MainPage is Shell shell) HostPlatform.AttachShell(shell);
             app.SendStart();
             return server;
