@@ -1,0 +1,79 @@
+using Xunit;
+using static SyroLix.Tests.AppHost;
+
+namespace SyroLix.Tests
+{
+    public class PiecesTests
+    {
+        [Fact]
+        public void ThePartAddedFromSparePartsShowsInTheBasketWithItsDealersPrice() => Run(async () =>
+        {
+            await SignIn();
+            await Go("//HomePageService");
+            await Go("SparesAndAccessoriesPage");
+            await Type("[entry ]", "Свеча");
+            await Tap("SP1012");
+            await Tap("Автоцентр Север (Юг)");
+            await Tap("[button] Add to basket");
+            await Tap("basket_icon");
+            var basket = Show();
+            Assert.Contains("== BasketPage", basket);
+            Assert.Contains("Автоцентр Север (Юг)", basket);
+            Assert.Contains("2,340 ₽", basket);
+        });
+
+        [Fact]
+        public void TheServiceTabShowsTheServiceEventsCountOnMyCar() => Run(async () =>
+        {
+            await SignIn();
+            await Go("//HomePageService");
+            Assert.Matches(@"My Car\r?\n\d+\. [1-9]", Show());
+        });
+
+        [Fact]
+        public void MyCarShowsTheFirstCarAndItsServiceEvent() => Run(async () =>
+        {
+            await SignIn();
+            await Go("//HomePageService");
+            await Tap("My Car");
+            var car = Show();
+            Assert.Contains("XTS00000000000501", car);
+            Assert.Contains("Сервисная кампания", car);
+        });
+
+        [Fact]
+        public void TheSecondCarsSsiButtonOpensItsPurchaseSurvey() => Run(async () =>
+        {
+            await SignIn();
+            await Go("//HomePageService");
+            await Tap("My Car");
+            await Tap("Next car");
+            await Tap("[button] SSI");
+            var survey = Show();
+            Assert.Contains("Кроссовер X 2.0 AWD", survey);
+            Assert.Contains("Оцените работу менеджера", survey);
+        });
+
+        [Fact]
+        public void ADealerMessageOpensItsChatWithTheMastersAnswer() => Run(async () =>
+        {
+            await SignIn();
+            await Go("//HomePageContacts");
+            await Tap("Dealer messages");
+            await Tap("Message ID 301");
+            Assert.Contains("ТО-3 — через 45 000 км или 36 месяцев.", Show());
+        });
+
+        [Fact]
+        public void AWorkOrderFromServiceHistoryShowsItsParts() => Run(async () =>
+        {
+            await SignIn();
+            await Go("//HomePageService");
+            await Tap("Service history");
+            await Tap("ЗН-1001");
+            var order = Show();
+            Assert.Contains("== WorkOrderInfoPage", order);
+            Assert.Contains("Масло моторное 5W-30, л", order);
+        });
+    }
+}
