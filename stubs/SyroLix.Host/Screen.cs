@@ -159,13 +159,6 @@ namespace SyroLix.Host
                     return;
                 case ItemsView items:
                     WalkItems(items, items.ItemsSource, items.ItemTemplate, text, depth);
-                    var empty = items.ItemsSource?.GetEnumerator().MoveNext() ?? false ? null : items.EmptyView as View;
-                    foreach (var extra in new[] { empty, (items as StructuredItemsView)?.Footer as View }.Where(v => v != null))
-                    {
-                        extra.Parent = items;
-                        BindableObject.SetInheritedBindingContext(extra, items.BindingContext);
-                        Walk(extra, text, depth);
-                    }
                     return;
                 case ListView list:
                     WalkItems(list, list.ItemsSource, list.ItemTemplate, text, depth);
