@@ -158,7 +158,10 @@ namespace SyroLix.Host
                     Number(time, text, depth, $"[time] {time.Time}");
                     return;
                 case ItemsView items:
+                    var structured = items as StructuredItemsView;
+                    WalkPart(structured?.Header as View, items, text, depth);
                     WalkItems(items, items.ItemsSource, items.ItemTemplate, text, depth);
+                    WalkPart(structured?.Footer as View, items, text, depth);
                     return;
                 case ListView list:
                     WalkItems(list, list.ItemsSource, list.ItemTemplate, text, depth);
@@ -181,6 +184,14 @@ namespace SyroLix.Host
                 case Layout layout: return ((IElementController)layout).LogicalChildren;
                 default: return ((IElementController)element).LogicalChildren.OfType<View>();
             }
+        }
+
+        /// <summary>A list's header or footer view, printed where it shows: before or after the items.</summary>
+        private void WalkPart(View part, Element owner, StringBuilder text, int depth)
+        {
+            if (part == null) return;
+            if (part.Parent == null) part.Parent = owner;
+            Walk(part, text, depth);
         }
 
         private void WalkItems(Element owner, IEnumerable source, DataTemplate template, StringBuilder text, int depth)
