@@ -56,6 +56,8 @@ namespace SyroLix.Tests
         public static async Task Go(string route)
         {
             await Xamarin.Forms.Shell.Current.GoToAsync(route);
+            // A tab left with pages pushed on it shows them again when switched to; a user taps the tab once more.
+            if (route.StartsWith("//")) await Xamarin.Forms.Shell.Current.Navigation.PopToRootAsync();
             await Program.Settle();
         }
 
