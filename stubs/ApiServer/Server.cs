@@ -64,6 +64,19 @@ namespace ApiServer
                     t.Expires = DateTime.MinValue;
         }
 
+        /// <summary>Whether an account holds the push token.</summary>
+        public bool HasPushToken(string token)
+        {
+            lock (_state) return _state.Users.Any(u => u.PushTokens.Any(t => t.Token == token));
+        }
+
+        /// <summary>Puts the seeded account back, as seeded, when it was deleted.</summary>
+        public void RestoreSeededAccount()
+        {
+            lock (_state)
+                if (!_state.Users.Any(u => u.Id == 1)) _state.Users.Add(_state.SeedUser());
+        }
+
         public static async Task<Server> StartAsync()
         {
             var server = new Server();
@@ -72,6 +85,8 @@ namespace ApiServer
             builder.Services.AddSingleton<IHostLifetime, NoLifetime>();
             builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, 0));
             server._app = builder.Build();
+            // A real backend answers over a network: no answer is back before the app waits for it.
+            server._app.Use(async (context, next) => { await Task.Delay(2); await next(); });
             server.MapRoutes();
             await server._app.StartAsync();
             server.BaseUrl = server._app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
