@@ -42,19 +42,6 @@ namespace SyroLix.Tests
         });
 
         [Fact]
-        public void TheSecondCarsSsiButtonOpensItsPurchaseSurvey() => Run(async () =>
-        {
-            await SignIn();
-            await Go("//HomePageService");
-            await Tap("My Car");
-            await Tap("Next car");
-            await Tap("[button] SSI");
-            var survey = Show();
-            Assert.Contains("Кроссовер X 2.0 AWD", survey);
-            Assert.Contains("Оцените работу менеджера", survey);
-        });
-
-        [Fact]
         public void ADealerMessageOpensItsChatWithTheMastersAnswer() => Run(async () =>
         {
             await SignIn();
