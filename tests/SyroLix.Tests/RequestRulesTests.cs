@@ -51,6 +51,7 @@ namespace SyroLix.Tests
             var calls = 0;
             Func<Task<string>> operation = () => { calls++; return Task.FromResult("[1,2]"); };
             // The service history page caches under this key and the survey page clears it after a survey is sent.
+            api.ClearCache("GetRenovationHistory");
             await api.RequestAsync<int[]>(operation, "GetRenovationHistory");
             var cached = await api.RequestAsync<int[]>(operation, "GetRenovationHistory");
             Assert.Equal(1, calls);
