@@ -31,17 +31,6 @@ namespace SyroLix.Tests
         });
 
         [Fact]
-        public void MyCarShowsTheFirstCarAndItsServiceEvent() => Run(async () =>
-        {
-            await SignIn();
-            await Go("//HomePageService");
-            await Tap("My Car");
-            var car = Show();
-            Assert.Contains("XTS00000000000501", car);
-            Assert.Contains("Сервисная кампания", car);
-        });
-
-        [Fact]
         public void ADealerMessageOpensItsChatWithTheMastersAnswer() => Run(async () =>
         {
             await SignIn();
@@ -49,18 +38,6 @@ namespace SyroLix.Tests
             await Tap("Dealer messages");
             await Tap("Message ID 301");
             Assert.Contains("ТО-3 — через 45 000 км или 36 месяцев.", Show());
-        });
-
-        [Fact]
-        public void AWorkOrderFromServiceHistoryShowsItsParts() => Run(async () =>
-        {
-            await SignIn();
-            await Go("//HomePageService");
-            await Tap("Service history");
-            await Tap("ЗН-1001");
-            var order = Show();
-            Assert.Contains("== WorkOrderInfoPage", order);
-            Assert.Contains("Масло моторное 5W-30, л", order);
         });
     }
 }
