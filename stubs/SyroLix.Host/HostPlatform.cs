@@ -32,7 +32,7 @@ namespace SyroLix.Host
             RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(MainLoop.Current, true);
         }
 
-        /// <summary>Creates the page of the Shell's current item, as the Shell renderer does.</summary>
+        /// <summary>Creates the page of the Shell's current item and readies the page in front, as the Shell renderer does.</summary>
         public static void AttachShell(Shell shell)
         {
             Realize(shell);
@@ -47,6 +47,8 @@ namespace SyroLix.Host
         {
             var content = shell.CurrentItem?.CurrentItem?.CurrentItem;
             if (content != null) ((IShellContentController)content).GetOrCreateContent();
+            // A page shown by a renderer takes the Display* calls (alerts, action sheets, prompts) at once.
+            if (shell.CurrentPage != null) shell.CurrentPage.IsPlatformEnabled = true;
         }
     }
 
