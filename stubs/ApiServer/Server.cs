@@ -77,6 +77,14 @@ namespace ApiServer
                 if (!_state.Users.Any(u => u.Id == 1)) _state.Users.Add(_state.SeedUser());
         }
 
+        /// <summary>Gives each account its cars as seeded, so a test that changes or deletes one leaves them to the next.</summary>
+        public void RestoreCars()
+        {
+            lock (_state)
+                foreach (var user in _state.Users)
+                    user.Cars = _state.SeedUser().Cars;
+        }
+
         public static async Task<Server> StartAsync()
         {
             var server = new Server();
