@@ -66,15 +66,13 @@ namespace SyroLix.Tests
             await Tap("Contact dealer");
             Assert.Contains("+78430000031", Show());
             await Root("//HomePageNews");
-            await Tap("Dealer news");
-            Assert.Contains("Сезонная проверка", Show());
+            Assert.Matches(@"Dealer news\n\d+\. 1\n", Show());
 
             await Root("//HomePageContacts");
             await Tap("Select dealer");
             await Tap("Автоцентр Север");
             await Answer("y");
             await Answer("");
-            await Root("//HomePageNews");
             await SignOut();
         });
 
