@@ -77,7 +77,8 @@ namespace SyroLix.ViewModels.PagesViewModels
                     (auth, id) => id != default(int))
                 .Where(x => x)
                 .Select(_ => true)
-                .InvokeCommand(ReloadContentCommand);
+                .SelectMany(x => ReloadContentCommand.Execute(x))
+                .Subscribe();
 
             SetupErrorHandling(
                 Observable.Merge(GetNewsCommand.ThrownExceptions));
