@@ -29,7 +29,7 @@ namespace SyroLix.Host
             Device.PlatformServices = new HostPlatformServices();
             DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
             DependencyService.Register<IDeserializer, HostDeserializer>();
-            RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(MainLoop.Current, true);
+            RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(MainLoop.Current, false);
         }
 
         /// <summary>Creates the page of the Shell's current item, as the Shell renderer does.</summary>

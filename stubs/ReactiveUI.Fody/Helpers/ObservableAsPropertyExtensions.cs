@@ -10,9 +10,9 @@ namespace ReactiveUI.Fody.Helpers
     public static class ObservableAsPropertyExtensions
     {
         public static ObservableAsPropertyHelper<TRet> ToPropertyEx<TObj, TRet>(this IObservable<TRet> item, TObj source,
-            Expression<Func<TObj, TRet>> property) where TObj : ReactiveObject
+            Expression<Func<TObj, TRet>> property, System.Reactive.Concurrency.IScheduler scheduler = null) where TObj : ReactiveObject
         {
-            var result = item.ToProperty(source, property);
+            var result = item.ToProperty(source, property, scheduler: scheduler);
             var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
             var prop = (PropertyInfo)((MemberExpression)body).Member;
             var field = prop.DeclaringType.GetField("$" + prop.Name, BindingFlags.Instance | BindingFlags.NonPublic)

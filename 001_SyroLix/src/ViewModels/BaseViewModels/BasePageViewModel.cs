@@ -78,8 +78,9 @@ namespace SyroLix.ViewModels.BaseViewModels
             // MainContentState is disposed together with the view model's subscriptions.
             SubscriptionDisposables.Add(MainContentState);
             
-            // IsAuthed stays false until the first visible emission arrives.
-            IsAuthedObservable.ToPropertyEx<BasePageViewModel, bool>(this, vm => vm.IsAuthed);
+            // IsAuthed stays false until the first visible emission arrives, and then follows it
+            // at once, so handlers of the same emission read the new value.
+            IsAuthedObservable.ToPropertyEx<BasePageViewModel, bool>(this, vm => vm.IsAuthed, System.Reactive.Concurrency.ImmediateScheduler.Instance);
             
             
             LoginCommand = ReactiveCommand.CreateFromTask(LoginTask);

@@ -52,9 +52,9 @@ namespace SyroLix.ViewModels.PagesViewModels
         /// </summary>
         void LoadAllContent(bool forceUpdate)
             => GetAllNewsCommand.Execute(forceUpdate)
-                .ObserveOn(RxApp.MainThreadScheduler)
                 .Do(x => MainContentState.SetLoadedOrError(x != null))
                 .Where(models => models != null)
+                .ObserveOn(RxApp.MainThreadScheduler)
                 .Select(models => models.Select(model => new NewsShotInfoItemViewModel(model, CurrentNewsMode,
                     item => ToggleReadCommand.Execute(item).Subscribe())).ToArray())
                 .Subscribe(src => AllNewsSource.Edit(lst => lst.Load(src)))

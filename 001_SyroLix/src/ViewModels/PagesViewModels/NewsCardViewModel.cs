@@ -77,8 +77,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                     (auth, id) => id != default(int))
                 .Where(x => x)
                 .Select(_ => true)
-                .SelectMany(x => ReloadContentCommand.Execute(x))
-                .Subscribe();
+                .InvokeCommand(ReloadContentCommand);
 
             SetupErrorHandling(
                 Observable.Merge(GetNewsCommand.ThrownExceptions));
