@@ -123,6 +123,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                 // After a reload the shown car goes back to the first one, or to null when the
                 // list is empty.
                 FirstCar = src.FirstOrDefault ();
+                CurrentCarPosition = 0;
             })            
             .DisposeWith(SubscriptionDisposables);
         }
@@ -236,7 +237,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                                     // ErrorInfo, which drops the deleted car from the cache.
                                     if (string.IsNullOrEmpty(respond.ErrorInfo))
                                     {
-                                        await ReloadContentCommand.Execute ();
+                                        await ReloadContentCommand.Execute (true);
                                     }
                                 }
                             }
