@@ -78,11 +78,9 @@ namespace SyroLix
             Version = VersionTracking.CurrentVersion;
             InitializeComponent();
 
-            // Some routes match ShellContent routes declared in the XAML. The others register
-            // detail pages reachable only through GoToAsync.
-            Routing.RegisterRoute("HomePageNews", typeof(HomePageNews));
-            Routing.RegisterRoute("HomePageService", typeof(HomePageService));
-            Routing.RegisterRoute("HomePageContacts", typeof(HomePageContacts));
+            // The tab roots are the ShellContent routes declared in the XAML; registering them again
+            // makes Shell's back navigation ambiguous. These register detail pages reachable only
+            // through GoToAsync.
             Routing.RegisterRoute(nameof(LastNewsDistributorPage), typeof(LastNewsDistributorPage));
             Routing.RegisterRoute(nameof(LastNewsDealerPage), typeof(LastNewsDealerPage));
             Routing.RegisterRoute(nameof(DocumentsPage), typeof(DocumentsPage));

@@ -87,6 +87,13 @@ namespace SyroLix.Tests
             await Answer("y");
         }
 
+        /// <summary>The hardware back button.</summary>
+        public static async Task Back()
+        {
+            Xamarin.Forms.Application.Current.MainPage.SendBackButtonPressed();
+            await Program.Settle();
+        }
+
         /// <summary>Answers the dialog that waits, as the next input line would.</summary>
         public static async Task Answer(string line)
         {

@@ -73,15 +73,16 @@ namespace SyroLix.Tests
         });
 
         [Fact]
-        public void ANewsPhotoZoomsAndBackClosesIt() => Run(async () =>
+        public void ANewsPhotoZoomsAndBackClosesItThenThePage() => Run(async () =>
         {
             await Go("//HomePageNews");
             await Tap("Distributor news");
             await Tap("[tap]");
             Assert.Contains("== PhotoZoomPopup", Show());
-            Xamarin.Forms.Application.Current.MainPage.SendBackButtonPressed();
-            await Host.Program.Settle();
+            await Back();
             Assert.Contains("== LastNewsDistributorPage", Show());
+            await Back();
+            Assert.Contains("== HomePageNews", Show());
         });
 
         [Fact]
