@@ -18,6 +18,15 @@ namespace SyroLix.Tests
             await PopupNavigation.Instance.PopAllAsync();
         }
 
+        /// <summary>Empties the basket through its page, so what the test adds is all it holds.</summary>
+        private static async Task EmptyTheBasket()
+        {
+            await StartAt("BasketPage");
+            if (!Show().Contains("Clear Basket")) return;
+            await Tap("Clear Basket");
+            await Answer("y");
+        }
+
         /// <summary>Leaves the Service tab at its root for the tests that start there.</summary>
         private static Task BackToTheServiceTab() => Xamarin.Forms.Shell.Current.Navigation.PopToRootAsync();
 
@@ -52,6 +61,7 @@ namespace SyroLix.Tests
         [Fact]
         public void APartFoundIsAddedToTheBasketFromADealerAndOrdered() => Run(async () =>
         {
+            await EmptyTheBasket();
             await StartAt("SparesAndAccessoriesPage");
             await Tap("[button] Accessories");
             await Type("[entry ]", "Фаркоп");
@@ -90,6 +100,7 @@ namespace SyroLix.Tests
         [Fact]
         public void LoweringAQuantityOfOneRemovesTheRowOnceConfirmed() => Run(async () =>
         {
+            await EmptyTheBasket();
             await OpenOilFilterDealers();
             await Tap("Нева Моторс");
             await Tap("[button] Add to basket");
