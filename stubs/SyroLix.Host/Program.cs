@@ -56,7 +56,7 @@ namespace SyroLix.Host
             return server;
         }
 
-        public static Task Settle() => MainLoop.Current.Settle(() => Volatile.Read(ref _requestsInFlight) > 0, 400);
+        public static Task Settle() => MainLoop.Current.Settle(() => Volatile.Read(ref _requestsInFlight) > 0, 600);
 
         private static async Task RunAsync(Screen screen)
         {
