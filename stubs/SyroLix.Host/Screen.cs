@@ -80,7 +80,7 @@ namespace SyroLix.Host
             {
                 var entries = item.FlyoutDisplayOptions == FlyoutDisplayOptions.AsMultipleItems
                     ? item.Items.Cast<BaseShellItem>() : new BaseShellItem[] { item };
-                foreach (var entry in entries) Number(entry, text, 0, $"{entry.Title} [{RouteOf(entry)}]");
+                foreach (var entry in entries) Number(entry, text, 0, $"{entry.Title}{BadgeOf(entry)} [{RouteOf(entry)}]");
             }
             WalkTemplate(shell.FlyoutFooter as View, shell.FlyoutFooterTemplate, shell, text);
             Output(text.ToString().TrimEnd());
@@ -93,6 +93,13 @@ namespace SyroLix.Host
             view.Parent = shell;
             view.BindingContext = shell.BindingContext;
             Walk(view, text, 0);
+        }
+
+        /// <summary>The badge the app sets on a tab, as " (TEXT)", or nothing.</summary>
+        private static string BadgeOf(BaseShellItem item)
+        {
+            var badge = Xam.Shell.Badge.Badge.GetText(item);
+            return string.IsNullOrEmpty(badge) ? "" : $" ({badge})";
         }
 
         private static string RouteOf(BaseShellItem item)
@@ -164,7 +171,8 @@ namespace SyroLix.Host
                 case ItemsView items:
                     var structured = items as StructuredItemsView;
                     WalkPart(structured?.Header as View, items, text, depth);
-                    WalkItems(items, items.ItemsSource, items.ItemTemplate, text, depth);
+                    if (items.ItemsSource?.Cast<object>().Any() == true) WalkItems(items, items.ItemsSource, items.ItemTemplate, text, depth);
+                    else WalkPart(items.EmptyView as View, items, text, depth);
                     WalkPart(structured?.Footer as View, items, text, depth);
                     return;
                 case ListView list:
@@ -190,7 +198,7 @@ namespace SyroLix.Host
             }
         }
 
-        /// <summary>A list's header or footer view, printed where it shows: before or after the items.</summary>
+        /// <summary>A list's header, footer or empty view, printed where it shows: before, after or in place of the items.</summary>
         private void WalkPart(View part, Element owner, StringBuilder text, int depth)
         {
             if (part == null) return;
