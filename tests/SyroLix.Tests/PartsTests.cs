@@ -8,20 +8,19 @@ namespace SyroLix.Tests
 {
     public class PartsTests
     {
-        /// <summary>Signs in, opens the route from the Service tab's root and closes what popped up after the login.</summary>
-        private static async Task StartAt(string route)
+        /// <summary>Signs in, goes to the Service tab's root, closes what popped up after the login and taps what is given.</summary>
+        private static async Task StartAt(params string[] taps)
         {
             await SignIn();
             await Go("//HomePageService");
-            await Xamarin.Forms.Shell.Current.Navigation.PopToRootAsync();
-            await Go(route);
             await PopupNavigation.Instance.PopAllAsync();
+            foreach (var text in taps) await Tap(text);
         }
 
         /// <summary>Empties the basket through its page, so what the test adds is all it holds.</summary>
         private static async Task EmptyTheBasket()
         {
-            await StartAt("BasketPage");
+            await StartAt("Spare parts", "[image button] basket_icon");
             if (!Show().Contains("Clear Basket")) return;
             await Tap("Clear Basket");
             await Answer("y");
@@ -33,7 +32,7 @@ namespace SyroLix.Tests
         /// <summary>Finds the oil filter for the sedan and opens its dealers.</summary>
         private static async Task OpenOilFilterDealers()
         {
-            await StartAt("SparesAndAccessoriesPage");
+            await StartAt("Spare parts");
             await Type("[entry ]", "Фильтр");
             await Tap("Фильтр масляный (Седан S)");
         }
@@ -41,7 +40,7 @@ namespace SyroLix.Tests
         [Fact]
         public void TheServiceTabShowsTheUsersSaraCards() => Run(async () =>
         {
-            await StartAt("//HomePageService");
+            await StartAt();
             await Tap("SARA-Service Appointment");
             var page = Show();
             Assert.Contains("SARA-0000-0501", page);
@@ -62,7 +61,7 @@ namespace SyroLix.Tests
         public void APartFoundIsAddedToTheBasketFromADealerAndOrdered() => Run(async () =>
         {
             await EmptyTheBasket();
-            await StartAt("SparesAndAccessoriesPage");
+            await StartAt("Spare parts");
             await Tap("[button] Accessories");
             await Type("[entry ]", "Фаркоп");
             Assert.Contains("AC1026", Show());

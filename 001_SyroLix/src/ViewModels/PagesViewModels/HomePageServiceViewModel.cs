@@ -5,10 +5,12 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using SyroLix.Common.RxHelpers;
+using SyroLix.Common.Helpers;
 using SyroLix.Models.RestResponse;
 using SyroLix.ViewModels.BaseViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
+using static SyroLix.Models.Interactions;
 
 namespace SyroLix.ViewModels.PagesViewModels
 {
@@ -53,6 +55,15 @@ namespace SyroLix.ViewModels.PagesViewModels
             }).DisposeWith(SubscriptionDisposables);
 
             SetupErrors();
+        }
+
+        /// <summary>
+        /// async void: called from the tile's click handler, so a failure from Navigate.Handle is
+        /// not returned to it.
+        /// </summary>
+        public async void OnButtonSpareParts()
+        {
+            await Navigate.Handle(Routes.SPARES_AND_ACCESSORIES_PAGE);
         }
     }
 }

@@ -12,7 +12,8 @@ namespace SyroLix.Views.Pages
     {
         /// <summary>
         /// Code-behind for the service home screen: each tile handler hands over to its Navigate
-        /// twin, which opens the registered route.
+        /// twin, which opens the registered route; the spare parts tile leaves navigation to the
+        /// view model.
         /// </summary>
         public HomePageService()
         {
@@ -36,7 +37,9 @@ namespace SyroLix.Views.Pages
 
         private void ButtonSpareParts_Clicked(object sender, EventArgs e)
         {
-            OnClicked_Parts(sender, e);
+            // Unlike the other tiles, navigation here is left to the view model, which opens the
+            // spare parts and accessories page.
+            ViewModel.OnButtonSpareParts();
         }
 
         private void ButtonServiceAppointment_Clicked(object sender, EventArgs e) 
