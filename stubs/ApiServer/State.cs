@@ -271,6 +271,7 @@ namespace ApiServer
             u.WorkOrders[0].Survey.Read("1,9|2,10|3,1|", "");
             u.WorkOrders[0].happyIndex = 9.5;
             u.WorkOrders[0].csiSurvayDate = "22.06.2022";
+            u.WorkOrders[0].surveyUrl = "https://survey.example/csi/7001";
             u.WorkOrders.Add(W(7002, car, "ЗН-1042", 30210, "ТО-2", "11.07.2023", 1, "Заменить передние тормозные колодки",
                 R(4, 1, 1, "W01", "Замена масла и масляного фильтра", 1, 3500), R(5, 1, 2, "W02", "Замена свечей зажигания", 1, 2400),
                 R(6, 2, 3, "SP1012", "Свеча зажигания", 4, 2200), R(7, 3, 4, "ECO", "Утилизация отходов", 1, 300)));

@@ -124,5 +124,15 @@ namespace SyroLix.Tests
             Assert.Contains("Кроссовер X 2.0 AWD", car);
             Assert.DoesNotContain("[button] SSI", car);
         });
+
+        [Fact]
+        public void AWorkOrdersSurveyLinkOpensTheWebPageOnItsAddress() => Run(async () =>
+        {
+            await StartOnTheServiceTab();
+            await Tap("Service history");
+            await Tap("ЗН-1001");
+            await Tap("[button] Complete your Customer Satisfaction questionare");
+            Assert.Contains("[web] https://survey.example/csi/7001", Show());
+        });
     }
 }

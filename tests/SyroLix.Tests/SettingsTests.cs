@@ -129,18 +129,5 @@ namespace SyroLix.Tests
             Assert.Equal("app-receiver@mail.example", mail.To.ToString());
             Assert.Equal("User email: owner@example.com\nMessage: Экран новостей не обновляется", mail.TextBody.Replace("\r", ""));
         });
-
-        [Fact]
-        public void TheWebPageOpensWithItsAddress() => Run(async () =>
-        {
-            await OpenSettings();
-            var web = await Models.Interactions.Navigate.Handle("WebPage") as WebPageViewModel;
-            web.Title = "Parts";
-            web.Url = "https://parts-shop.example";
-            await Program.Settle();
-            var page = Show();
-            Assert.Contains("Parts", page);
-            Assert.Contains("[web] https://parts-shop.example", page);
-        });
     }
 }
