@@ -3,10 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Plugin.FirebasePushNotification;
-using System.Reactive.Linq;
 using SyroLix.Host;
-using SyroLix.ViewModels.PagesViewModels;
-using SyroLix.Views.Pages.Settings;
 using Xamarin.Forms;
 using Xunit;
 using static SyroLix.Tests.AppHost;
@@ -33,12 +30,13 @@ namespace SyroLix.Tests
         public void TheDarkThemeIsChosenAndKeptInThePreferencesFile() => Run(async () =>
         {
             await OpenSettings();
-            await Go("ColorThemeSelectPage");
+            await Tap("Theme select");
             Show();
             await AppHost.Screen.Tap(AppHost.Screen.NumberOf("Dark") + 1);
             Assert.Equal(OSAppTheme.Dark, Application.Current.UserAppTheme);
             Assert.Contains("\"isDarkTheme\":\"True\"", File.ReadAllText(Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "preferences.json")));
-            await Go("ColorThemeSelectPage");
+            await Back();
+            await Tap("Theme select");
             Assert.EndsWith("Dark\n5. [switch] on", Show().Replace("\r", ""));
         });
 
@@ -95,17 +93,18 @@ namespace SyroLix.Tests
         });
 
         [Fact]
-        public void AboutShowsTheVersionAndOpensATextPageFromThePackage() => Run(async () =>
+        public void AboutShowsTheVersionAndOpensEachTextPageFromThePackage() => Run(async () =>
         {
             await OpenSettings();
             await Tap("About");
             Assert.Matches(@"v\. \d+\.\d+", Show());
-            var about = (AboutPage)Shell.Current.CurrentPage;
-            await about.ViewModel.ShowTextInfoCommand.Execute("2");
-            await Program.Settle();
-            var page = Show();
-            Assert.Contains("ЛИЦ, ДОГОВОР", page);
-            Assert.Contains("Лицензионный договор", page);
+            foreach (var (item, text) in new[] { ("Description", "Описание"), ("License agreement", "Лицензионный договор"), ("Legal information", "Правовая информация"),
+                ("Open source software", "ПО с открытым кодом"), ("Third party contacts", "Контакты третьих лиц"), ("Data protection", "Защита данных") })
+            {
+                await Tap(item);
+                Assert.Contains($"<h3>{text}</h3>", Show());
+                await Back();
+            }
         });
 
         [Fact]
