@@ -132,60 +132,6 @@ namespace SyroLix.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Data protection.
-        /// </summary>
-        public static string FormAbout_Button_DataGuard {
-            get {
-                return ResourceManager.GetString("FormAbout_Button_DataGuard", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Description.
-        /// </summary>
-        public static string FormAbout_Button_Description {
-            get {
-                return ResourceManager.GetString("FormAbout_Button_Description", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Legal information.
-        /// </summary>
-        public static string FormAbout_Button_LawInfo {
-            get {
-                return ResourceManager.GetString("FormAbout_Button_LawInfo", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to License agreement.
-        /// </summary>
-        public static string FormAbout_Button_License {
-            get {
-                return ResourceManager.GetString("FormAbout_Button_License", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Open source software.
-        /// </summary>
-        public static string FormAbout_Button_OpenSource {
-            get {
-                return ResourceManager.GetString("FormAbout_Button_OpenSource", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   Looks up a localized string similar to Third party contacts.
-        /// </summary>
-        public static string FormAbout_Button_OtherContacts {
-            get {
-                return ResourceManager.GetString("FormAbout_Button_OtherContacts", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to
         ///Make sure your mobile is eguipped with the latest version of Application and your operation system is up to date.
         ///
