@@ -53,11 +53,16 @@ namespace SyroLix.Tests
         });
 
         [Fact]
-        public void ChoosingAnotherDealerChangesItsContactsAndNews() => Run(async () =>
+        public void DecliningThenChoosingAnotherDealerChangesItsContactsAndNews() => Run(async () =>
         {
             await SignIn();
+            await Root("//HomePageNews");
+            await Tap("Dealer news");
+            await Tap("All news");
             await Root("//HomePageContacts");
             await Tap("Select dealer");
+            await Tap("Волга Авто");
+            await Answer("n");
             await Tap("Волга Авто");
             await Answer("y");
             await Answer("");
@@ -67,6 +72,9 @@ namespace SyroLix.Tests
             Assert.Contains("+78430000031", Show());
             await Root("//HomePageNews");
             Assert.Matches(@"Dealer news\n\d+\. 1\n", Show());
+            await Tap("Dealer news");
+            await Tap("All news");
+            Assert.Contains("Сезонная проверка", Show());
 
             await Root("//HomePageContacts");
             await Tap("Select dealer");

@@ -214,6 +214,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                     // after a successful switch to stop old data from showing.
                     ApiService.ClearCache("GetDealerContacts");
                     ApiService.ClearCache("GetLatestNews&mode=2");
+                    ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_ALL_NEWS, 2));
                     ApiService.ClearCache("GetDealerActions");
                     //Клиент изменил дилерский центр
                     UserManager.UpdateClientInfo(null);
@@ -221,8 +222,12 @@ namespace SyroLix.ViewModels.PagesViewModels
                     // The page closes only after a successful change. Declining the confirmation
                     // or a failed request keeps the user on this page.
                     await Interactions.Navigate.Handle("..");
+                    return;
                 }
             }
+            // Declining or a failed change stays here. The busy state set while the command ran
+            // is not cleared when it ends, so Loaded shows the list again.
+            MainContentState.SetState(ContentStateEnum.Loaded);
         }
     }
 }
