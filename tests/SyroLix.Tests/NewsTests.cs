@@ -38,20 +38,24 @@ namespace SyroLix.Tests
         static int DealerBadge() => int.Parse("0" + Regex.Match(Show(), @"Dealer news\n\d+\. (\d+)").Groups[1].Value);
 
         [Fact]
-        public void MarkingADealerNewsCardReadAndUnreadMovesTheBadge() => Run(async () =>
+        public void MarkingADealerNewsCardReadAndUnreadShowsInItsListsAndMovesTheBadge() => Run(async () =>
         {
             await SignIn();
             await Go("//HomePageNews");
             await Tap("Dealer news");
+            await Tap("All news");
+            await Back();
             await Tap("Show more");
             await Tap("[button] Mark as read");
             Assert.Contains("[button] Read", Show());
             await Go("//HomePageNews");
             var marked = DealerBadge();
             await Tap("Dealer news");
-            await Tap("Show more");
+            Assert.Contains("[button] Read", Show());
+            await Tap("All news");
             await Tap("[button] Read");
-            Assert.Contains("[button] Mark as read", Show());
+            await Back();
+            Assert.DoesNotContain("[button] Read", Show());
             await Go("//HomePageNews");
             Assert.Equal(marked + 1, DealerBadge());
         });

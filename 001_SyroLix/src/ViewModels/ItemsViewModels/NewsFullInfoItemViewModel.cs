@@ -174,6 +174,8 @@ namespace SyroLix.ViewModels.ItemsViewModels
             {
                 IsReaded = !IsReaded;
                 UserManager.UpdateClientNotifications();
+                ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_LATEST_NEWS, (Int32)_newsMode));
+                ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_ALL_NEWS, (Int32)_newsMode));
             }
         }
 

@@ -120,6 +120,8 @@ namespace SyroLix.ViewModels.PagesViewModels
             {
                 item.IsReaded = !item.IsReaded;
                 UserManager.UpdateClientNotifications(null);
+                ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_LATEST_NEWS, (int)CurrentNewsMode));
+                ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_ALL_NEWS, (int)CurrentNewsMode));
             }
         }
 
