@@ -35,7 +35,8 @@ namespace SyroLix.Tests
 
             await Tap("[button] Customer Satisfection Index");
             await TapAfter("1. Оцените качество выполненных работ", 10);
-            await Tap("Да");
+            await Tap("[radio  ] Нет");
+            Assert.Contains("Почему?", Show());
             await Tap("[button] Submit");
             Assert.Equal("[alert] : Спасибо за ваши ответы (Ок: press enter)", Printed.Last());
             await Answer("");
@@ -43,7 +44,7 @@ namespace SyroLix.Tests
 
             await Tap("[button] Complete your Customer Satisfaction questionare");
             var survey = Show();
-            Assert.Contains("[radio x]", survey);
+            Assert.Contains("[radio x] Нет", survey);
             Assert.DoesNotContain("[button] Submit", survey);
         });
 
