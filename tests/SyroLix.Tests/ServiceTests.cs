@@ -99,13 +99,14 @@ namespace SyroLix.Tests
         {
             await StartOnTheServiceTab();
             await Tap("Maintenance calc");
+            await TapAfter("Maintenance number", 1);
+            await Answer("2");
+            Assert.Contains("Total 8,000 ₽", Show());
             await Tap("Седан S");
             await Answer("2");
-            await TapAfter("Maintenance number", 1);
-            await Answer("1");
             var cost = Show();
             Assert.Contains("Кроссовер X", cost);
-            Assert.Contains("Total 5,720 ₽", cost);
+            Assert.Contains("Total 10,400 ₽", cost);
         });
 
         [Fact]

@@ -30,6 +30,8 @@ namespace SyroLix.Views.Pages.MaintenanceCalculator
                 if (index >= 0)
                 {
                     ViewModel.CarFamilyModelSelected = families[index];
+                    // The step and its price belong to the old model: take the same step from the new one.
+                    ViewModel.MaintenanceNumberModelSelected = families[index].MaintenanceNumberList.FirstOrDefault(x => x.Descr == ViewModel.MaintenanceNumberModelSelected?.Descr);
                 }
                 context.SetOutput(Unit.Default);
             });
