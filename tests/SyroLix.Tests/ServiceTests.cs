@@ -92,6 +92,9 @@ namespace SyroLix.Tests
             var request = Printed.Last();
             Assert.StartsWith("[request] open ", request);
             Assert.True(File.Exists(request.Substring("[request] open ".Length)));
+            // Downloaded once, it opens from the cache without a second download and its confirm.
+            await Tap("Гарантийная политика");
+            Assert.Equal(request, Printed.Last());
         });
 
         [Fact]
