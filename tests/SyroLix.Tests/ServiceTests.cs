@@ -35,7 +35,8 @@ namespace SyroLix.Tests
 
             await Tap("[button] Customer Satisfection Index");
             await TapAfter("1. Оцените качество выполненных работ", 10);
-            await Tap("Да");
+            await Tap("[radio  ] Нет");
+            Assert.Contains("Почему?", Show());
             await Tap("[button] Submit");
             Assert.Equal("[alert] : Спасибо за ваши ответы (Ок: press enter)", Printed.Last());
             await Answer("");
@@ -43,7 +44,7 @@ namespace SyroLix.Tests
 
             await Tap("[button] Complete your Customer Satisfaction questionare");
             var survey = Show();
-            Assert.Contains("[radio x]", survey);
+            Assert.Contains("[radio x] Нет", survey);
             Assert.DoesNotContain("[button] Submit", survey);
         });
 
@@ -91,6 +92,9 @@ namespace SyroLix.Tests
             var request = Printed.Last();
             Assert.StartsWith("[request] open ", request);
             Assert.True(File.Exists(request.Substring("[request] open ".Length)));
+            // Downloaded once, it opens from the cache without a second download and its confirm.
+            await Tap("Гарантийная политика");
+            Assert.Equal(request, Printed.Last());
         });
 
         [Fact]
@@ -98,13 +102,14 @@ namespace SyroLix.Tests
         {
             await StartOnTheServiceTab();
             await Tap("Maintenance calc");
+            await TapAfter("Maintenance number", 1);
+            await Answer("2");
+            Assert.Contains("Total 8,000 ₽", Show());
             await Tap("Седан S");
             await Answer("2");
-            await TapAfter("Maintenance number", 1);
-            await Answer("1");
             var cost = Show();
             Assert.Contains("Кроссовер X", cost);
-            Assert.Contains("Total 5,720 ₽", cost);
+            Assert.Contains("Total 10,400 ₽", cost);
         });
 
         [Fact]
