@@ -1,6 +1,3 @@
-using System.Threading.Tasks;
-using SyroLix.Host;
-using Xamarin.Forms;
 using Xunit;
 using static SyroLix.Tests.AppHost;
 
@@ -8,18 +5,10 @@ namespace SyroLix.Tests
 {
     public class ContactsTests
     {
-        /// <summary>Goes to the tab and closes the pages pushed on it, so the test starts and ends on its root.</summary>
-        private static async Task Root(string route)
-        {
-            await Go(route);
-            await Shell.Current.Navigation.PopToRootAsync();
-            await Program.Settle();
-        }
-
         [Fact]
         public void TheDistributorsPhoneEmailAndWebLinkGoToTheLauncher() => Run(async () =>
         {
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await Tap("Contact Import Distributor");
             Assert.Contains("Официальный дистрибьютор", Show());
 
@@ -30,14 +19,14 @@ namespace SyroLix.Tests
             Assert.Contains("[request] open tel:+78000000000", Printed);
             Assert.Contains("[request] open mailto:info@distributor.example", Printed);
             Assert.Contains("[request] open https://distributor.example", Printed);
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
         });
 
         [Fact]
         public void TheDealersPhoneEmailAndWebLinkGoToTheLauncher() => Run(async () =>
         {
             await SignIn();
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await Tap("Contact dealer");
             Assert.Contains("Автоцентр Север", Show());
 
@@ -48,7 +37,7 @@ namespace SyroLix.Tests
             Assert.Contains("[request] open tel:+74950000011", Printed);
             Assert.Contains("[request] open mailto:service11@dealer1.example", Printed);
             Assert.Contains("[request] open https://dealer1.example", Printed);
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await SignOut();
         });
 
@@ -56,10 +45,10 @@ namespace SyroLix.Tests
         public void DecliningThenChoosingAnotherDealerChangesItsContactsAndNews() => Run(async () =>
         {
             await SignIn();
-            await Root("//HomePageNews");
+            await Go("//HomePageNews");
             await Tap("Dealer news");
             await Tap("All news");
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await Tap("Select dealer");
             await Tap("Волга Авто");
             await Answer("n");
@@ -67,16 +56,16 @@ namespace SyroLix.Tests
             await Answer("y");
             await Answer("");
 
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await Tap("Contact dealer");
             Assert.Contains("+78430000031", Show());
-            await Root("//HomePageNews");
+            await Go("//HomePageNews");
             Assert.Matches(@"Dealer news\n\d+\. 1\n", Show());
             await Tap("Dealer news");
             await Tap("All news");
             Assert.Contains("Сезонная проверка", Show());
 
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await Tap("Select dealer");
             await Tap("Автоцентр Север");
             await Answer("y");
@@ -88,7 +77,7 @@ namespace SyroLix.Tests
         public void ANewMessageIsSentAndAnsweredInItsChat() => Run(async () =>
         {
             await SignIn();
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await Tap("Dealer messages");
             await Tap("New message");
             await Tap("Direction type");
@@ -106,7 +95,7 @@ namespace SyroLix.Tests
             await Type("[entry Add comment]", "Спасибо, жду");
             await Tap("send_btn");
             Assert.Contains("Спасибо, жду", Show());
-            await Root("//HomePageContacts");
+            await Go("//HomePageContacts");
             await SignOut();
         });
 
@@ -119,7 +108,7 @@ namespace SyroLix.Tests
             Assert.Contains("Английский", Show());
             await Tap("Английский");
             Assert.Contains("Russian", Show());
-            await Root("//SettingsPage");
+            await Go("//SettingsPage");
         });
     }
 }
