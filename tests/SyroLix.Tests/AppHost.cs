@@ -76,6 +76,15 @@ namespace SyroLix.Tests
             await Program.Settle();
         }
 
+        /// <summary>Signs in, goes to the Service tab's root, closes what popped up after the login and taps what is given.</summary>
+        public static async Task StartOnTheServiceTab(params string[] taps)
+        {
+            await SignIn();
+            await Go("//HomePageService");
+            await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync();
+            foreach (var text in taps) await Tap(text);
+        }
+
         /// <summary>Signs out through the flyout's exit button and its confirm.</summary>
         public static async Task SignOut()
         {

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Rg.Plugins.Popup.Services;
 using Xunit;
 using static SyroLix.Tests.AppHost;
 
@@ -8,19 +7,10 @@ namespace SyroLix.Tests
 {
     public class PartsTests
     {
-        /// <summary>Signs in, goes to the Service tab's root, closes what popped up after the login and taps what is given.</summary>
-        private static async Task StartAt(params string[] taps)
-        {
-            await SignIn();
-            await Go("//HomePageService");
-            await PopupNavigation.Instance.PopAllAsync();
-            foreach (var text in taps) await Tap(text);
-        }
-
         /// <summary>Empties the basket through its page, so what the test adds is all it holds.</summary>
         private static async Task EmptyTheBasket()
         {
-            await StartAt("Spare parts", "[image button] basket_icon");
+            await StartOnTheServiceTab("Spare parts", "[image button] basket_icon");
             if (!Show().Contains("Clear Basket")) return;
             await Tap("Clear Basket");
             await Answer("y");
@@ -32,7 +22,7 @@ namespace SyroLix.Tests
         /// <summary>Finds the oil filter for the sedan and opens its dealers.</summary>
         private static async Task OpenOilFilterDealers()
         {
-            await StartAt("Spare parts");
+            await StartOnTheServiceTab("Spare parts");
             await Type("[entry ]", "Фильтр");
             await Tap("Фильтр масляный (Седан S)");
         }
@@ -40,7 +30,7 @@ namespace SyroLix.Tests
         [Fact]
         public void TheServiceTabShowsTheUsersSaraCards() => Run(async () =>
         {
-            await StartAt();
+            await StartOnTheServiceTab();
             await Tap("SARA-Service Appointment");
             var page = Show();
             Assert.Contains("SARA-0000-0501", page);
@@ -61,7 +51,7 @@ namespace SyroLix.Tests
         public void APartFoundIsAddedToTheBasketFromADealerAndOrdered() => Run(async () =>
         {
             await EmptyTheBasket();
-            await StartAt("Spare parts");
+            await StartOnTheServiceTab("Spare parts");
             await Tap("[button] Accessories");
             await Type("[entry ]", "Фаркоп");
             Assert.Contains("AC1026", Show());

@@ -8,9 +8,7 @@ namespace SyroLix.Tests
         [Fact]
         public void ThePartAddedFromSparePartsShowsInTheBasketWithItsDealersPrice() => Run(async () =>
         {
-            await SignIn();
-            await Go("//HomePageService");
-            await Go("SparesAndAccessoriesPage");
+            await StartOnTheServiceTab("Spare parts");
             await Type("[entry ]", "Свеча");
             await Tap("SP1012");
             await Tap("Автоцентр Север (Юг)");
@@ -25,8 +23,7 @@ namespace SyroLix.Tests
         [Fact]
         public void TheServiceTabShowsTheServiceEventsCountOnMyCar() => Run(async () =>
         {
-            await SignIn();
-            await Go("//HomePageService");
+            await StartOnTheServiceTab();
             Assert.Matches(@"My Car\r?\n\d+\. [1-9]", Show());
         });
 

@@ -17,12 +17,6 @@ namespace SyroLix.Tests
             await SyroLix.Host.Program.Settle();
         }
 
-        private static async Task StartOnTheServiceTab()
-        {
-            await SignIn();
-            await Go("//HomePageService");
-        }
-
         [Fact]
         public void ARecommendationIsMarkedDoneAndTheWorkOrdersSurveyIsFilledThenReadOnly() => Run(async () =>
         {
