@@ -407,7 +407,7 @@ namespace SyroLix
 
                 var resp = await RequestApi<BaseResponse>(() => _clientApi.DeletePushToken(Device.RuntimePlatform, Settings.PushToken));
 
-                if (resp.IsSuccess || string.IsNullOrEmpty(resp.Result.ErrorInfo))
+                if (resp.IsSuccess && string.IsNullOrEmpty(resp.Result.ErrorInfo))
                 {
                     Settings.NeedPushDelete = false;
                 }
