@@ -26,15 +26,15 @@ namespace SyroLix.Controls
         }
 
         /// <summary>
-        /// OneWayToSource: the binding pushes this control's value out to the source and never
-        /// pulls it in.
+        /// OneWay: the binding pulls the source value in to this control, so bindings can set the
+        /// icon.
         /// </summary>
         public static readonly BindableProperty ImageSourceProperty = BindableProperty.Create(
                                                                             nameof(ImageSource),
                                                                             typeof(ImageSource),
                                                                             typeof(ShellItemGrid),
                                                                             null,
-                                                                            BindingMode.OneWayToSource,
+                                                                            BindingMode.OneWay,
                                                                             propertyChanged: (bindable, oldValue, newValue) => { });
         
         public ImageSource ImageSource
