@@ -144,7 +144,20 @@ namespace SyroLix.Rest
                         // Cached and fresh data are both kept as raw JSON strings and deserialized
                         // on every call. A deserialization failure goes through the retry and
                         // fallback policies and comes back as an error response.
-                        return new ApiResponse<TData>(JsonSerializer.Deserialize<TData>(cacheData, App.JsonSettings));
+                        TData data;
+                        try
+                        {
+                            data = JsonSerializer.Deserialize<TData>(cacheData, App.JsonSettings);
+                        }
+                        catch
+                        {
+                            if (cacheKey != null)
+                            {
+                                ClearCache(cacheKey);
+                            }
+                            throw;
+                        }
+                        return new ApiResponse<TData>(data);
                     },
                     cancellationToken: cancellationToken.Token
                 );
