@@ -26,10 +26,10 @@ namespace SyroLix.ViewModels.ItemsViewModels
         {
             _model = model;
 
-            // Execute returns a cold observable and nothing subscribes here, so whether the parent
-            // command actually runs depends on ReactiveUI's Execute semantics.
-            DeleteCarCommand = ReactiveCommand.Create(() => { onDeleteCarCommand.Execute(_model.CarId); });
-            GotoSurveyCommand = ReactiveCommand.Create(() => { onGotoSurveyCommand.Execute(_model.CarId); });
+            // Execute returns a cold observable, so it is subscribed here to make the parent
+            // command actually run.
+            DeleteCarCommand = ReactiveCommand.Create(() => { onDeleteCarCommand.Execute(_model.CarId).Subscribe(); });
+            GotoSurveyCommand = ReactiveCommand.Create(() => { onGotoSurveyCommand.Execute(_model.CarId).Subscribe(); });
             ChangeLicensePlateCarCommand = ReactiveCommand.Create(() =>
             {
                 // The parent command receives the car id and returns a string; the result itself
