@@ -91,8 +91,8 @@ namespace SyroLix.ViewModels.ItemsViewModels
             FileName = $"{(IsUserManual ? "UserManual" : IsServiceBook ? Guid.NewGuid().ToString() : "Doc")}_{RequuestParamId}.{_model.FileExt}";
             // The parameterless commands bound to the row forward to the shared commands, passing
             // this row so the parent knows which document to act on.
-            DownloadCommand = ReactiveCommand.Create(() => { _downloadCommand.Execute(this); });
-            OpenDocumentCommand = ReactiveCommand.Create(() => { _openDocumentCommand.Execute(this); });
+            DownloadCommand = ReactiveCommand.CreateFromObservable(() => _downloadCommand.Execute(this));
+            OpenDocumentCommand = ReactiveCommand.CreateFromObservable(() => _openDocumentCommand.Execute(this));
 
         }
         #endregion
