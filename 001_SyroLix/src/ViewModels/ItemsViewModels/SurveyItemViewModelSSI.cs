@@ -45,6 +45,7 @@ namespace SyroLix.ViewModels.ItemsViewModels
                     foreach (var answer in parent.PrimaryAnswers)
                     {
                         answer.IsChecked = false;
+                        answer.IsText = false;
                     }
 
                     IsChecked = true;
