@@ -70,7 +70,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 			
 			AppVersion = VersionTracking.CurrentVersion;
 			
-			SetupErrorHandling(Observable.Merge(LoginCommand.ThrownExceptions));
+			SetupErrorHandling(Observable.Merge(LoginCommand.ThrownExceptions, SendBugReportCommand.ThrownExceptions));
 			SetupErrors();
 		}
 
@@ -95,7 +95,15 @@ namespace SyroLix.ViewModels.PagesViewModels
 				// once and reports only through that callback.
 				MainContentState.SetBusy();
 				
-				EmailHelper.SendMail(String.Format("User email: {0}\nMessage: {1}", Email.Value, MessageText.Value), "Mail from Obvavex Application", SendCompletedCallback);
+				try
+				{
+					EmailHelper.SendMail(String.Format("User email: {0}\nMessage: {1}", Email.Value, MessageText.Value), "Mail from Obvavex Application", SendCompletedCallback);
+				}
+				catch
+				{
+					MainContentState.SetLoadedOrError(true);
+					throw;
+				}
 			}
 		}
 
