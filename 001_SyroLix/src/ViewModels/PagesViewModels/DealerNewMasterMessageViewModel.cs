@@ -274,9 +274,11 @@ namespace SyroLix.ViewModels.PagesViewModels
                 {
                     // Types are filtered by the chosen direction; the reason list is cleared so a
                     // reason from the previous direction can't stay offered. FeedbackTypeSelected
-                    // and FeedbackReasonSelected themselves are not reset here.
+                    // and FeedbackReasonSelected are reset as well.
                     FeedbackTypeList = FeedbackSetData.FeedbackTypeList.Where(z => z.DirectionId == x.DirectionId).ToArray();
                     FeedbackReasonList = null;
+                    FeedbackTypeSelected = null;
+                    FeedbackReasonSelected = null;
                 })
                 .DisposeWith(SubscriptionDisposables);
 
