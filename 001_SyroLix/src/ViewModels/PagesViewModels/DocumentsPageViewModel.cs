@@ -193,73 +193,80 @@ namespace SyroLix.ViewModels.PagesViewModels
             if(model.RequuestParamId != 0)
             {
                 model.IsDownloadingBusy = true;
-                HttpResponseMessage response = null;
-                if (model.IsUserManual)
+                try
                 {
-                    response = await _clientApi.GetUserManual(model.RequuestParamId);
-                }
-                else if (model.IsServiceBook)
-                {
-                    response = await _clientApi.GetServiceBook(model.RequuestParamId);
-                }
-                else if (model.IsOtherDoc)
-                {
-                    response = await _clientApi.GetOtherDocument(model.RequuestParamId);
-                }
-
-                // The response stays null when none of the three document kind flags is set. That
-                // case ends in the same download error alert as an HTTP failure.
-                if (response != null && response.IsSuccessStatusCode)
-                {
-                    var rawData = await response.Content.ReadAsByteArrayAsync();
-                    // Busy is cleared before saving and before the confirm dialog, so the progress
-                    // indicator does not stay on while the user decides.
-                    model.IsDownloadingBusy = false;
-                    string tempFilePath = DiskCacheManager.CacheFileSave(rawData, model.FileName);
-
-                    // An empty path from CacheFileSave means the save failed.
-                    if (!string.IsNullOrEmpty(tempFilePath))
+                    HttpResponseMessage response = null;
+                    if (model.IsUserManual)
                     {
-                        bool confirmed = await Confirms.Handle(new ConfirmArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_FileSaveSuccessfully).Localized,
-                                                                               new LocalizedString(() => AppResources.Common_Label_Yes).Localized,
-                                                                               new LocalizedString(() => AppResources.Common_Label_No).Localized));
+                        response = await _clientApi.GetUserManual(model.RequuestParamId);
+                    }
+                    else if (model.IsServiceBook)
+                    {
+                        response = await _clientApi.GetServiceBook(model.RequuestParamId);
+                    }
+                    else if (model.IsOtherDoc)
+                    {
+                        response = await _clientApi.GetOtherDocument(model.RequuestParamId);
+                    }
 
-                        if (confirmed)
+                    // The response stays null when none of the three document kind flags is set. That
+                    // case ends in the same download error alert as an HTTP failure.
+                    if (response != null && response.IsSuccessStatusCode)
+                    {
+                        var rawData = await response.Content.ReadAsByteArrayAsync();
+                        // Busy is cleared before saving and before the confirm dialog, so the progress
+                        // indicator does not stay on while the user decides.
+                        model.IsDownloadingBusy = false;
+                        string tempFilePath = DiskCacheManager.CacheFileSave(rawData, model.FileName);
+
+                        // An empty path from CacheFileSave means the save failed.
+                        if (!string.IsNullOrEmpty(tempFilePath))
                         {
-                            try
+                            bool confirmed = await Confirms.Handle(new ConfirmArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_FileSaveSuccessfully).Localized,
+                                                                                   new LocalizedString(() => AppResources.Common_Label_Yes).Localized,
+                                                                                   new LocalizedString(() => AppResources.Common_Label_No).Localized));
+
+                            if (confirmed)
                             {
-                                // On iOS, PDFs are shown in the in-app web page. Other files, and
-                                // all files on other platforms, go to the system launcher.
-                                if (DeviceInfo.Platform == DevicePlatform.iOS && Path.GetExtension(model.FileName).ToUpper() == ".PDF")
+                                try
                                 {
-                                    var viewModel = await Navigate.Handle("WebPage");
-                                    if (viewModel is WebPageViewModel webModel)
+                                    // On iOS, PDFs are shown in the in-app web page. Other files, and
+                                    // all files on other platforms, go to the system launcher.
+                                    if (DeviceInfo.Platform == DevicePlatform.iOS && Path.GetExtension(model.FileName).ToUpper() == ".PDF")
                                     {
-                                        webModel.Title = "PageHeader_Viewing".TryTranslate();
-                                        webModel.Url = tempFilePath;
+                                        var viewModel = await Navigate.Handle("WebPage");
+                                        if (viewModel is WebPageViewModel webModel)
+                                        {
+                                            webModel.Title = "PageHeader_Viewing".TryTranslate();
+                                            webModel.Url = tempFilePath;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        await Launcher.OpenAsync(new OpenFileRequest { File = new ReadOnlyFile(tempFilePath) });
                                     }
                                 }
-                                else
+                                catch (Exception e)
                                 {
-                                    await Launcher.OpenAsync(new OpenFileRequest { File = new ReadOnlyFile(tempFilePath) });
+                                    await Alerts.Handle(new AlertArgs(new LocalizedString(() => AppResources.FormDocuments_Popup_FileOpenError).Localized, e.Message));
                                 }
                             }
-                            catch (Exception e)
-                            {
-                                await Alerts.Handle(new AlertArgs(new LocalizedString(() => AppResources.FormDocuments_Popup_FileOpenError).Localized, e.Message));
-                            }
                         }
+                        else
+                        {
+                            await Alerts.Handle(new AlertArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_CantSaveFile).Localized));
+                        }
+
                     }
                     else
                     {
-                        await Alerts.Handle(new AlertArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_CantSaveFile).Localized));
+                        model.IsDownloadingBusy = false;
+                        await Alerts.Handle(new AlertArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_FileDownloadError).Localized));
                     }
-
                 }
-                else
+                finally
                 {
                     model.IsDownloadingBusy = false;
-                    await Alerts.Handle(new AlertArgs("", new LocalizedString(() => AppResources.FormDocuments_Popup_FileDownloadError).Localized));
                 }
 
                 // The flag is re-checked from disk after every attempt, whether it succeeded or
