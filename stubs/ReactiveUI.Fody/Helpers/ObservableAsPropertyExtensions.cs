@@ -11,8 +11,12 @@ namespace ReactiveUI.Fody.Helpers
     {
         public static ObservableAsPropertyHelper<TRet> ToPropertyEx<TObj, TRet>(this IObservable<TRet> item, TObj source,
             Expression<Func<TObj, TRet>> property, System.Reactive.Concurrency.IScheduler scheduler = null) where TObj : ReactiveObject
+            => item.ToPropertyEx(source, property, default(TRet), scheduler);
+
+        public static ObservableAsPropertyHelper<TRet> ToPropertyEx<TObj, TRet>(this IObservable<TRet> item, TObj source,
+            Expression<Func<TObj, TRet>> property, TRet initialValue, System.Reactive.Concurrency.IScheduler scheduler = null) where TObj : ReactiveObject
         {
-            var result = item.ToProperty(source, property, scheduler: scheduler);
+            var result = item.ToProperty(source, property, initialValue, scheduler: scheduler);
             var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
             var prop = (PropertyInfo)((MemberExpression)body).Member;
             var field = prop.DeclaringType.GetField("$" + prop.Name, BindingFlags.Instance | BindingFlags.NonPublic)

@@ -129,7 +129,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
                     return itemSsiViewModels.ToArray();
                 })
-                .ToPropertyEx(this, vm => vm.QuestionSSIItems);
+                .ToPropertyEx(this, vm => vm.QuestionSSIItems, QuestionSSIItems);
         }
         
         private async Task<SurveyModelSSI> GetSurveySSIRequest(bool forceUpdate)
