@@ -19,21 +19,18 @@ namespace SyroLix.ViewModels.PagesViewModels
         private int _currentIndicatorGroupId;
         private IndicatorItemViewModel _currentIndicator;
         
-        [Reactive]
         public int CurrentIndicatorId
         {
             get => _currentIndicatorId;
             set => this.RaiseAndSetIfChanged(ref _currentIndicatorId, value);
         }
         
-        [Reactive]
         public int CurrentIndicatorGroupId
         {
             get => _currentIndicatorGroupId;
             set => this.RaiseAndSetIfChanged(ref _currentIndicatorGroupId, value);
         }
         
-        [Reactive]
         public IndicatorItemViewModel CurrentIndicator
         {
             get => _currentIndicator;
