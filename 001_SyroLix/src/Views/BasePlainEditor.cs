@@ -27,7 +27,7 @@ namespace SyroLix.Views.Controls
             declaringType: typeof(BasePlainEditor),
             propertyChanged: (bindable, oldValue, newValue) =>
             {
-                var self = (InputView)bindable;
+                var self = ((BasePlainEditor)bindable).inputEditor;
                 // The switch matches exact values, so a combination of several flags falls to
                 // default and leaves the keyboard as it was.
                 switch (newValue)
