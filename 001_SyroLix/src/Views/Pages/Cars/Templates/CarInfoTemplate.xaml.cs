@@ -32,7 +32,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
             // A null new value is ignored.
             if (control is not null && newValue is not null)
             {
-                control.ViewModel = (CarInfoItemViewModel)newValue;
+                control.OnPropertyChanged(nameof(ViewModel));
             }
         }
 
