@@ -10,7 +10,7 @@ namespace SyroLix.Views.Pages
 
             // BindingContext is usually still null here, so the title view must get its context
             // another way.
-            PageTitle.BindingContext    = this.BindingContext;
+            PageTitle.SetBinding(BindableObject.BindingContextProperty, new Binding(nameof(BindingContext), source: this));
         }
     }
 }
