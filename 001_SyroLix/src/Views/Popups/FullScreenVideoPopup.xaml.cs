@@ -76,6 +76,7 @@ namespace SyroLix.Views.Popups
                 MediaPlayerFull.Stop();
                 await Task.Delay(500);
                 await Task.Delay(500);
+                MediaPlayerFull.Dispose();
                 _libVLC.Dispose();
             }
             _onBack?.Invoke(pos);
