@@ -81,12 +81,20 @@ namespace SyroLix.Tests
             await Tap("Dealer messages");
             await Tap("New message");
             await Tap("Direction type");
-            await Answer("1");
+            await Answer("2");
             await Tap("Message type");
             await Answer("1");
             await Tap("MessageReason");
             await Answer("1");
             await Type("[editor Message text]", "Когда будет готова машина?");
+            await Tap("Direction type");
+            await Answer("1");
+            await Tap("Send Request");
+            Assert.Contains("Выберите тип обращения", Show());
+            await Tap("Message type");
+            await Answer("1");
+            await Tap("MessageReason");
+            await Answer("1");
             await Tap("Send Request");
             await Answer("");
 
