@@ -63,8 +63,15 @@ namespace SyroLix.Tests
         [Fact]
         public void ABodyThatIsNotJsonComesBackAsANetworkError() => Run(async () =>
         {
-            var response = await Locator.Current.GetService<IApiService>().RequestAsync<int[]>(() => Task.FromResult("not json"));
+            var api = Locator.Current.GetService<IApiService>();
+            var body = "not json";
+            api.ClearCache("GetRenovationHistory");
+            var response = await api.RequestAsync<int[]>(() => Task.FromResult(body), "GetRenovationHistory");
             Assert.Equal("NetworkError", response.ErrorCode);
+            // The bad body is not kept, so the next call asks the server again.
+            body = "[1]";
+            Assert.Equal(new[] { 1 }, (await api.RequestAsync<int[]>(() => Task.FromResult(body), "GetRenovationHistory")).Result);
+            api.ClearCache("GetRenovationHistory");
         });
 
         [Fact]
