@@ -270,7 +270,7 @@ namespace ApiServer
                 order.csiSurvayDate = DateTime.Now.ToString("dd.MM.yyyy");
                 return Ok("Спасибо за ваши ответы");
             });
-            Map("GetSurvayInfoSSIList", Access.User, c => (object)c.User.Cars.Where(x => x.carId == c.I("did")).Select(State.SurveySsi).FirstOrDefault() ?? Status(404));
+            Map("GetSurvayInfoSSIList", Access.User, c => c.User.Cars.Where(x => x.carId == c.I("did")).Select(State.SurveySsi).FirstOrDefault() ?? Status(404));
             Map("SendSurvayInfoSSIList", Access.Write, c =>
             {
                 var car = c.User.Cars.FirstOrDefault(x => x.carId == c.I("did"));

@@ -287,7 +287,7 @@ namespace SyroLix.Views.Pages
         {
             // Passes a null service provider, so this only works while TranslateExtension does not
             // need one to build its binding.
-            return ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = key }).ProvideValue(null);
+            return new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private static T Resource<T>(string key)

@@ -167,7 +167,7 @@ namespace SyroLix.Views.Pages
 
         private static BindingBase Translate( string key )
         {
-            return ( (IMarkupExtension<BindingBase>)new TranslateExtension { Text = key } ).ProvideValue( null );
+            return new TranslateExtension { Text = key }.ProvideValue( null );
         }
 
         private static T Resource<T>( string key )

@@ -126,7 +126,7 @@ namespace SyroLix.Views.Pages.Messages
         {
             // The service provider is passed as null, so this only works while TranslateExtension
             // does not need one.
-            return ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = key }).ProvideValue(null);
+            return new TranslateExtension { Text = key }.ProvideValue(null);
         }
     }
 }

@@ -161,6 +161,6 @@ namespace SyroLix.Views.Pages.Cars.Templates
         /// service provider.
         /// </summary>
         private static BindingBase Translate(string key) =>
-            ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = key }).ProvideValue(null);
+            new TranslateExtension { Text = key }.ProvideValue(null);
     }
 }
