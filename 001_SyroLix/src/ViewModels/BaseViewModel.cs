@@ -61,7 +61,7 @@ namespace SyroLix.ViewModels
                     {
                         if ((hideErrorsMask & ERROR_CODE_503) == 0 || err != ((int) HttpStatusCode.ServiceUnavailable).ToString())
                         {
-                            if ((hideErrorsMask & ERROR_CODE_429) == 0 || err != ((int) 429).ToString())
+                            if ((hideErrorsMask & ERROR_CODE_429) == 0 || err != ((int) HttpStatusCode.TooManyRequests).ToString())
                             {
                                 Error = response.Error;
                             }

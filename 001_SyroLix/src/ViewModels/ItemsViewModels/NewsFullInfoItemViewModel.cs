@@ -244,7 +244,7 @@ namespace SyroLix.ViewModels.ItemsViewModels
             // in dealer mode gives "FullInfoNewsPage?CurrentNewsId=15&CurrentNewsMode=2".
             var url = "FullInfoNewsPage" +
                     $"?{nameof(PagesViewModels.NewsCardViewModel.CurrentNewsId)}={NewsId}" +
-                    $"&{nameof(PagesViewModels.NewsCardViewModel.CurrentNewsMode)}={(_newsMode == NewsMode.Dealer ? 2 : 1)}";
+                    $"&{nameof(PagesViewModels.NewsCardViewModel.CurrentNewsMode)}={(_newsMode == NewsMode.Dealer ? (int)NewsMode.Dealer : (int)NewsMode.Distributor)}";
 
             await Navigate.Handle(url);
         }

@@ -200,7 +200,7 @@ namespace SyroLix.ViewModels.PagesViewModels
             //Goto Add Service Record Page with content issue description
             await Navigate.Handle($"" +
                 $"ServiceRecordPage" +
-                $"?{nameof(ServiceRecordPageViewModel.RemoteSetCategory)}={9}" +
+                $"?{nameof(ServiceRecordPageViewModel.RemoteSetCategory)}={Constants.ServiceRecommendationCategoryId}" +
                 $"&{nameof(ServiceRecordPageViewModel.RemoteSetNotes)}={System.Web.HttpUtility.UrlEncode($"Рекомендации по заказ-наряду {CurrentRenovationHistory.WorkorderNumber} от {CurrentRenovationHistory.DateOpen} : {CurrentRenovationHistory.RecommendationText}")}");
         }
         //Performing MarkAsCompletedCommand

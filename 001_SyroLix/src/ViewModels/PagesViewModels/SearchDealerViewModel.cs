@@ -214,7 +214,7 @@ namespace SyroLix.ViewModels.PagesViewModels
                     // after a successful switch to stop old data from showing.
                     ApiService.ClearCache("GetDealerContacts");
                     ApiService.ClearCache("GetLatestNews&mode=2");
-                    ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_ALL_NEWS, 2));
+                    ApiService.ClearCache(string.Format(Constants.TEMPLATE_GET_ALL_NEWS, (int)NewsMode.Dealer));
                     ApiService.ClearCache("GetDealerActions");
                     //Клиент изменил дилерский центр
                     UserManager.UpdateClientInfo(null);
