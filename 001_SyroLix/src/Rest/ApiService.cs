@@ -125,8 +125,7 @@ namespace SyroLix.Rest
                             if (cacheData != null)
                             {
                                 // Start the async method that we are waiting
-                                var waitingStart = Task.Delay(100);
-                                await waitingStart;
+                                await Task.Delay(100);
                             }
                         }
 

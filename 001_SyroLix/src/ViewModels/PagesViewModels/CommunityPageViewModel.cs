@@ -84,25 +84,22 @@ public class CommunityPageViewModel : BasePageViewModel
     {
         if (par == "Instagram")
         {
-            var woInsta = await Launcher.TryOpenAsync(
-                "instagram://user?username=examplebrand");
-            if (!woInsta)
+            if (!await Launcher.TryOpenAsync(
+                "instagram://user?username=examplebrand"))
                 await Browser.OpenAsync("https://www.instagram.com/examplebrand");
             return;
         }
 
         if (par == "Youtube")
         {
-            var woYouTube = await Launcher.TryOpenAsync("vnd.youtube://user/examplebrand");
-            if (!woYouTube)
+            if (!await Launcher.TryOpenAsync("vnd.youtube://user/examplebrand"))
                 await Browser.OpenAsync("https://www.youtube.com/user/examplebrand");
             return;
         }
 
         if (par == "Facebook")
         {
-            var woFacebook = await Launcher.TryOpenAsync("fb://group/examplebrand");
-            if (!woFacebook)
+            if (!await Launcher.TryOpenAsync("fb://group/examplebrand"))
                 await Browser.OpenAsync("https://www.facebook.com/examplebrand");
             return;
         }
@@ -111,32 +108,28 @@ public class CommunityPageViewModel : BasePageViewModel
         {
             // The VK, TG and OK entries pass https links to the launcher, so a handling app can
             // claim them, and the browser is the fallback.
-            var woVk = await Launcher.TryOpenAsync("https://vk.com/examplebrand");
-            if (!woVk)
+            if (!await Launcher.TryOpenAsync("https://vk.com/examplebrand"))
                 await Browser.OpenAsync("https://vk.com/examplebrand");
             return;
         }
 
         if (par == "TG")
         {
-            var woTg = await Launcher.TryOpenAsync("https://t.me/examplebrand");
-            if (!woTg)
+            if (!await Launcher.TryOpenAsync("https://t.me/examplebrand"))
                 await Browser.OpenAsync("https://t.me/examplebrand");
             return;
         }
 
         if (par == "OK")
         {
-            var woOk = await Launcher.TryOpenAsync("https://ok.ru/examplebrand");
-            if (!woOk)
+            if (!await Launcher.TryOpenAsync("https://ok.ru/examplebrand"))
                 await Browser.OpenAsync("https://ok.ru/examplebrand");
             return;
         }
 
         // Treats par as a URI. Launcher and Browser can throw on a malformed string, and
         // OpenTGCommand.ThrownExceptions is routed to error handling.
-        var wo = await Launcher.TryOpenAsync(par);
-        if (!wo)
+        if (!await Launcher.TryOpenAsync(par))
             await Browser.OpenAsync(par);
     }
 

@@ -74,11 +74,10 @@ namespace SyroLix.ViewModels.PagesViewModels
                           .DisposeMany()
                           .Subscribe(changes =>
                           {
-                              var col = _dealersList;
                               // Clear every header flag before setting new ones, since filtering
                               // or re-sorting can leave an old header in the middle of a city
                               // group.
-                              var x = col.Where(x => x.IsHeader).Select(x => x.IsHeader = false).ToList();
+                              _dealersList.Where(x => x.IsHeader).Select(x => x.IsHeader = false).ToList();
 
                               _cities.ForEach(city =>
                               {

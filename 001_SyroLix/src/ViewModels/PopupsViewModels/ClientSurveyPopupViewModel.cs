@@ -31,9 +31,8 @@ namespace SyroLix.ViewModels.PopupsViewModels
         {
             try
             {
-                var extraAction = option.ExtraActionType;
                 // Unknown or null action types skip redirection but still report the vote.
-                switch (extraAction)
+                switch (option.ExtraActionType)
                 {
                     case "AppRedirect":
                         await Navigate.Handle(option.ExtraActionParameters?.Trim());

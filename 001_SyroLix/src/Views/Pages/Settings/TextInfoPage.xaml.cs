@@ -22,8 +22,7 @@ namespace SyroLix.Views.Pages.Settings
 			{
 				// Shell hands query values still percent-encoded, so the title is unescaped before
 				// it reaches the view model.
-				string decoded = Uri.UnescapeDataString(value);
-				ViewModel.TitleText = decoded;
+				ViewModel.TitleText = Uri.UnescapeDataString(value);
 			}
 		} 
 
@@ -31,8 +30,7 @@ namespace SyroLix.Views.Pages.Settings
 		{
 			set
 			{
-				string decoded = Uri.UnescapeDataString(value);
-				ViewModel.FileName = decoded;
+				ViewModel.FileName = Uri.UnescapeDataString(value);
 			}
 		}
 

@@ -141,13 +141,11 @@ namespace SyroLix.Views.Pages.Cars.Templates
             contentLayout.Children.Add(busyIndicator);
             contentLayout.Children.Add(submitButton);
 
-            var scrollView = new ScrollView
+            Content = new ScrollView
             {
                 VerticalScrollBarVisibility = ScrollBarVisibility.Never,
                 Content = contentLayout
             };
-
-            Content = scrollView;
         }
 
         /// <summary>
