@@ -109,7 +109,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 new Binding("IsReadOnlySurvey", converter: new InverseBoolConverter()));
             questionsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "QuestionSSIItems");
             BindableLayout.SetItemTemplate(questionsLayout,
-                new DataTemplate(new dg { root = this }.LoadDataTemplate));
+                new DataTemplate(new QuestionTemplateLoader { root = this }.LoadDataTemplate));
 
             var busyIndicator = new ActivityIndicator
             {

@@ -9,10 +9,10 @@ using Xamarin.Forms.Xaml;
 namespace SyroLix.Views.Pages.Cars.Templates {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SSITemplate : ContentView {
-        private sealed class dh { internal object[] parentValues; internal SSITemplate root; internal object LoadDataTemplate() => root.LoadDataTemplate(); }
-        private sealed class di { internal object[] parentValues; internal SSITemplate root; internal object LoadDataTemplate() => root.CreateAnswerView(); }
+        private sealed class PrimaryAnswerTemplateLoader { internal object[] parentValues; internal SSITemplate root; internal object LoadDataTemplate() => root.LoadDataTemplate(); }
+        private sealed class SecondaryAnswerTemplateLoader { internal object[] parentValues; internal SSITemplate root; internal object LoadDataTemplate() => root.CreateAnswerView(); }
 
-        private sealed partial class dg {
+        private sealed partial class QuestionTemplateLoader {
             internal SSITemplate root;
             internal object[] parentValues = new object[0];
 
@@ -76,7 +76,7 @@ namespace SyroLix.Views.Pages.Cars.Templates {
                 var primaryAnswerTemplate = new DataTemplate();
                 // The parent chain runs from the template through the list and up to the question
                 // card.
-                var primaryAnswerLoader = new dh {
+                var primaryAnswerLoader = new PrimaryAnswerTemplateLoader {
                     parentValues = Parents(primaryAnswerTemplate, primaryAnswers, questionLayout),
                     root = root
                 };
@@ -112,7 +112,7 @@ namespace SyroLix.Views.Pages.Cars.Templates {
                 var secondaryAnswerTemplate = new DataTemplate();
                 // The chain includes secondaryLayout because this list sits one level deeper than
                 // the primary answers.
-                var secondaryAnswerLoader = new di {
+                var secondaryAnswerLoader = new SecondaryAnswerTemplateLoader {
                     parentValues = Parents(secondaryAnswerTemplate, secondaryAnswers, secondaryLayout, questionLayout),
                     root = root
                 };
