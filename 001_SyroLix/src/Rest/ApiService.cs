@@ -110,7 +110,7 @@ namespace SyroLix.Rest
                 var pollyWrap = Policy.WrapAsync(fallbackPolicy, retryPolicy, unAuthorizedPolicy);
 
                 // When no source is given, a new one is created that is never cancelled.
-                var cancellationToken = cancellationTokenSource ?? new CancellationTokenSource();
+                var cancellationSource = cancellationTokenSource ?? new CancellationTokenSource();
 
                 // Выполняем запрос в политиках.
                 var result = await pollyWrap.ExecuteAsync(
@@ -158,7 +158,7 @@ namespace SyroLix.Rest
                         }
                         return new ApiResponse<TData>(data);
                     },
-                    cancellationToken: cancellationToken.Token
+                    cancellationToken: cancellationSource.Token
                 );
 
                 return result;
@@ -198,7 +198,7 @@ namespace SyroLix.Rest
                 // Обертываем запросы в политики: фоллбек и ретрай
                 var pollyWrap = Policy.WrapAsync(fallbackPolicy, retryPolicy);
 
-                var cancellationToken = cancellationTokenSource ?? new CancellationTokenSource();
+                var cancellationSource = cancellationTokenSource ?? new CancellationTokenSource();
 
                 // Выполняем запрос в политиках.
                 var result = await pollyWrap.ExecuteAsync(
@@ -206,7 +206,7 @@ namespace SyroLix.Rest
                     {
                         return new ApiResponse<string>(await this.GuestApi.GetGuestToken());
                     },
-                    cancellationToken: cancellationToken.Token
+                    cancellationToken: cancellationSource.Token
                 );
 
                 return result;
@@ -239,7 +239,7 @@ namespace SyroLix.Rest
             // Обертываем запросы в политики: фоллбек и ретрай
             var pollyWrap = Policy.WrapAsync(fallbackPolicy, retryPolicy);
 
-            var cancellationToken = cancellationTokenSource ?? new CancellationTokenSource();
+            var cancellationSource = cancellationTokenSource ?? new CancellationTokenSource();
 
             // Выполняем запрос в политиках.
             var result = await pollyWrap.ExecuteAsync(
@@ -247,7 +247,7 @@ namespace SyroLix.Rest
                 {
                     return new ApiResponse<AccessTokenResponse>(JsonSerializer.Deserialize<AccessTokenResponse>(await AuthApi.UpdateAccessToken(expiredToken), App.JsonSettings));
                 },
-                cancellationToken: cancellationToken.Token
+                cancellationToken: cancellationSource.Token
             );
 
             return result;

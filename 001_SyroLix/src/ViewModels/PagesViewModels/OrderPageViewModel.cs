@@ -206,24 +206,24 @@ namespace SyroLix.ViewModels.PagesViewModels
                 // it stays true until the command's exception handling runs.
                 IsSaving = true;
 
-                var r = await RequestApi<BaseResponse>(
+                var orderResponse = await RequestApi<BaseResponse>(
                     () => ClientApi.CreateItemOrder(DealerId, Comment.Value)
                 );
 
                 IsSaving = false;
 
-                if (r.IsSuccess && r.Result != null)
+                if (orderResponse.IsSuccess && orderResponse.Result != null)
                 {
                     string msg = "";
                     // When the server fills in both fields, ErrorInfo wins, so only the error is
                     // shown.
-                    if (!string.IsNullOrEmpty(r.Result.ErrorInfo))
+                    if (!string.IsNullOrEmpty(orderResponse.Result.ErrorInfo))
                     {
-                        msg = r.Result.ErrorInfo;
+                        msg = orderResponse.Result.ErrorInfo;
                     }
-                    else if (!string.IsNullOrEmpty(r.Result.UserInfo))
+                    else if (!string.IsNullOrEmpty(orderResponse.Result.UserInfo))
                     {
-                        msg = r.Result.UserInfo;
+                        msg = orderResponse.Result.UserInfo;
                     }
 
                     if (!string.IsNullOrEmpty(msg))
@@ -233,7 +233,7 @@ namespace SyroLix.ViewModels.PagesViewModels
 
                     // The app moves to the completed page only when there is no ErrorInfo, and
                     // this check uses the raw field rather than the message that was shown.
-                    if (string.IsNullOrEmpty(r.Result.ErrorInfo))
+                    if (string.IsNullOrEmpty(orderResponse.Result.ErrorInfo))
                     {
                         var resOrder = await Navigate.Handle("OrderCompletedPage");
                         if (resOrder is OrderCompletedPageViewModel vm)

@@ -78,13 +78,13 @@ namespace SyroLix.Views.Controls
         #endregion
         private void SurveyMarkRadio_CheckedChanged(System.Object sender, Xamarin.Forms.CheckedChangedEventArgs e)
         {
-            var rd = sender as RadioButton;
+            var radio = sender as RadioButton;
             // The handler also runs when a cell is unchecked. Only the newly checked cell may
             // write the score.
             if(e.Value)
             {
                 // Value is the cell's XAML Value text, so it matches the switch cases above.
-                this.RadioSelectedValue = rd.Value.ToString();
+                this.RadioSelectedValue = radio.Value.ToString();
             }
             } 
     }
