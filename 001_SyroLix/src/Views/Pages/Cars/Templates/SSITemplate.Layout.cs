@@ -109,7 +109,7 @@ namespace SyroLix.Views.Pages.Cars.Templates
                 new Binding("IsReadOnlySurvey", converter: new InverseBoolConverter()));
             questionsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "QuestionSSIItems");
             BindableLayout.SetItemTemplate(questionsLayout,
-                new DataTemplate(new dg { root = this }.LoadDataTemplate));
+                new DataTemplate(new QuestionTemplateLoader { root = this }.LoadDataTemplate));
 
             var busyIndicator = new ActivityIndicator
             {
@@ -141,13 +141,11 @@ namespace SyroLix.Views.Pages.Cars.Templates
             contentLayout.Children.Add(busyIndicator);
             contentLayout.Children.Add(submitButton);
 
-            var scrollView = new ScrollView
+            Content = new ScrollView
             {
                 VerticalScrollBarVisibility = ScrollBarVisibility.Never,
                 Content = contentLayout
             };
-
-            Content = scrollView;
         }
 
         /// <summary>
@@ -161,6 +159,6 @@ namespace SyroLix.Views.Pages.Cars.Templates
         /// service provider.
         /// </summary>
         private static BindingBase Translate(string key) =>
-            ((IMarkupExtension<BindingBase>)new TranslateExtension { Text = key }).ProvideValue(null);
+            new TranslateExtension { Text = key }.ProvideValue(null);
     }
 }
