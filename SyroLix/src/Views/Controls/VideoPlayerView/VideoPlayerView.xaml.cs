@@ -107,8 +107,8 @@ namespace SyroLix.Views.Controls.VideoPlayerView
         }
 
         /// <summary>
-        /// LibVLC raises this off the UI thread, so label and button changes are marshalled to the
-        /// main thread. An unknown length (0 or less) skips buffering handling entirely.
+        /// LibVLC raises this off the UI thread, so label and button changes, and the Pause and Play
+        /// calls, are marshalled to the main thread. An unknown length (0 or less) skips buffering handling entirely.
         /// </summary>
         void MediaPlayer_Buffering(System.Object sender, LibVLCSharp.Shared.MediaPlayerBufferingEventArgs e)
         {
@@ -127,9 +127,9 @@ namespace SyroLix.Views.Controls.VideoPlayerView
                 {
                     CachingPercentLabel.Text = string.Format("Загрузка... {0:F0}%", e.Cache);
                     ControlsSet(true);
+                    // Pause runs on the main thread rather than inside the LibVLC event callback.
+                    MediaElement.MediaPlayer.Pause();
                 });
-
-                MediaElement.MediaPlayer.Pause();
             }
             else if (e.Cache < 100 && MediaElement.MediaPlayer.State == VLCState.Paused && !_freeBuffering)
             {
@@ -145,12 +145,12 @@ namespace SyroLix.Views.Controls.VideoPlayerView
                 {
                     CachingPercentLabel.Text = string.Format("Загрузка... {0:F0}%", e.Cache);
                     ControlsSet(false);
-                });
 
-                if (!_manualPause)
-                {
-                    MediaElement.MediaPlayer.Play();
-                }
+                    if (!_manualPause)
+                    {
+                        MediaElement.MediaPlayer.Play();
+                    }
+                });
             }
         }
 
