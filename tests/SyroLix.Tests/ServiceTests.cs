@@ -31,6 +31,8 @@ namespace SyroLix.Tests
             await TapAfter("1. Оцените качество выполненных работ", 10);
             await Tap("[radio  ] Нет");
             Assert.Contains("Почему?", Show());
+            await Tap("Комментарий");
+            await Type("[entry ]", "Долго, дорого|шумно");
             await Tap("[button] Submit");
             Assert.Equal("[alert] : Спасибо за ваши ответы (Ок: press enter)", Printed.Last());
             await Answer("");
@@ -39,6 +41,7 @@ namespace SyroLix.Tests
             await Tap("[button] Complete your Customer Satisfaction questionare");
             var survey = Show();
             Assert.Contains("[radio x] Нет", survey);
+            Assert.Contains("[entry ] Долго; дорого/шумно", survey);
             Assert.DoesNotContain("[button] Submit", survey);
         });
 
@@ -115,6 +118,8 @@ namespace SyroLix.Tests
             await Tap("[button] SSI");
             await TapAfter("Оцените работу менеджера", 10);
             await Tap("Да");
+            await Tap("Другое");
+            await Type("[entry Дополнительная", "Цена, сроки|подарок");
             await Tap("[button] Submit");
             Assert.Contains("Спасибо за ваши ответы", Printed.Last());
             await Answer("");
@@ -122,6 +127,8 @@ namespace SyroLix.Tests
             var car = Show();
             Assert.Contains("Кроссовер X 2.0 AWD", car);
             Assert.DoesNotContain("[button] SSI", car);
+            await Go("SSISurveyPage?DocumentId=502");
+            Assert.Contains("] Цена; сроки/подарок", Show());
         });
 
         [Fact]

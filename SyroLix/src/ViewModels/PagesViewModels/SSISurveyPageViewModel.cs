@@ -143,9 +143,8 @@ namespace SyroLix.ViewModels.PagesViewModels
         private async Task SendSurveySSIRequest()
         {
             // Each list is sent as records ending in "|" with comma-separated fields, e.g. two
-            // questions rated 7 and 9 give "id1,7|id2,9|"; an empty string means no records. Field
-            // values are not escaped, so a comma or "|" typed into TextValue ends up inside the
-            // record.
+            // questions rated 7 and 9 give "id1,7|id2,9|"; an empty string means no records. A comma
+            // or "|" typed into TextValue is sent as ";" or "/", so it can't split the record.
             string happyIndexData = "";
             string primaryAnswersData = "";
             string answersData = "";
@@ -160,12 +159,12 @@ namespace SyroLix.ViewModels.PagesViewModels
                 if (surveyItemSsiViewModel.PrimaryAnswers != null)
                 {
                     foreach (var primaryAnswer in surveyItemSsiViewModel.PrimaryAnswers)
-                        primaryAnswersData = primaryAnswersData + primaryAnswer.AnswerId + "," + (primaryAnswer.IsChecked ? "1" : "0") + "," + primaryAnswer.TextValue + "|";
+                        primaryAnswersData = primaryAnswersData + primaryAnswer.AnswerId + "," + (primaryAnswer.IsChecked ? "1" : "0") + "," + primaryAnswer.TextValue?.Replace(',', ';').Replace('|', '/') + "|";
                 }
                 if (surveyItemSsiViewModel.Answers != null)
                 {
                     foreach (var answer in surveyItemSsiViewModel.Answers)
-                        answersData = answersData + answer.AnswerId + "," + (answer.IsChecked ? "1" : "0") + "," + answer.TextValue + "|";
+                        answersData = answersData + answer.AnswerId + "," + (answer.IsChecked ? "1" : "0") + "," + answer.TextValue?.Replace(',', ';').Replace('|', '/') + "|";
                 }
             }
             var sendSurveySsiList = await RequestApi<BaseResponse>(() => ClientApi.SendSurvayInfoSSIList(DocumentId, happyIndexData, primaryAnswersData, answersData, 4), null, false, 3);

@@ -192,10 +192,9 @@ namespace SyroLix.ViewModels.PagesViewModels
                 {
                     foreach (var a in q.Answers)
                     {
-                        // Each follow-up answer becomes "answerId,1 or 0,text|". The text is
-                        // inserted as is, so a comma or bar typed by the user ends up inside this
-                        // format.
-                        answersData += $"{a.AnswerId},{(a.IsChecked ? "1" : "0")},{a.TextValue}|";
+                        // Each follow-up answer becomes "answerId,1 or 0,text|". A comma or bar
+                        // typed by the user is sent as ";" or "/", so it can't split this format.
+                        answersData += $"{a.AnswerId},{(a.IsChecked ? "1" : "0")},{a.TextValue?.Replace(',', ';').Replace('|', '/')}|";
                     }
                 }
             }
