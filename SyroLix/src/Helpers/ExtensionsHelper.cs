@@ -34,6 +34,15 @@ namespace SyroLix.Helpers
             return input.ToUpper();
         }
 
+        /// <summary>
+        /// Free text inside the surveys' "answerId,1 or 0,text|" records: a comma or "|" is sent as
+        /// ";" or "/", so it can't split a field or a record. Null stays null.
+        /// </summary>
+        public static string ToSurveyRecordText(this string text)
+        {
+            return text?.Replace(',', ';').Replace('|', '/');
+        }
+
         public static ImageSource ConvertFromBase64String(this string imageSourceBase64)
         {
             if (string.IsNullOrEmpty(imageSourceBase64))

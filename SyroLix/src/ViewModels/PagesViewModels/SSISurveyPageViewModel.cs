@@ -1,4 +1,5 @@
 using SyroLix.Common.RxHelpers;
+using SyroLix.Helpers;
 using SyroLix.Models;
 using SyroLix.Models.RestResponse;
 using SyroLix.Models.RestResponse.SurveyModelsSSI;
@@ -143,8 +144,9 @@ namespace SyroLix.ViewModels.PagesViewModels
         private async Task SendSurveySSIRequest()
         {
             // Each list is sent as records ending in "|" with comma-separated fields, e.g. two
-            // questions rated 7 and 9 give "id1,7|id2,9|"; an empty string means no records. A comma
-            // or "|" typed into TextValue is sent as ";" or "/", so it can't split the record.
+            // questions rated 7 and 9 give "id1,7|id2,9|"; an empty string means no records.
+            // TextValue goes through ToSurveyRecordText, so a typed comma or "|" can't split the
+            // record.
             string happyIndexData = "";
             string primaryAnswersData = "";
             string answersData = "";
@@ -159,12 +161,12 @@ namespace SyroLix.ViewModels.PagesViewModels
                 if (surveyItemSsiViewModel.PrimaryAnswers != null)
                 {
                     foreach (var primaryAnswer in surveyItemSsiViewModel.PrimaryAnswers)
-                        primaryAnswersData = primaryAnswersData + primaryAnswer.AnswerId + "," + (primaryAnswer.IsChecked ? "1" : "0") + "," + primaryAnswer.TextValue?.Replace(',', ';').Replace('|', '/') + "|";
+                        primaryAnswersData = primaryAnswersData + primaryAnswer.AnswerId + "," + (primaryAnswer.IsChecked ? "1" : "0") + "," + primaryAnswer.TextValue.ToSurveyRecordText() + "|";
                 }
                 if (surveyItemSsiViewModel.Answers != null)
                 {
                     foreach (var answer in surveyItemSsiViewModel.Answers)
-                        answersData = answersData + answer.AnswerId + "," + (answer.IsChecked ? "1" : "0") + "," + answer.TextValue?.Replace(',', ';').Replace('|', '/') + "|";
+                        answersData = answersData + answer.AnswerId + "," + (answer.IsChecked ? "1" : "0") + "," + answer.TextValue.ToSurveyRecordText() + "|";
                 }
             }
             var sendSurveySsiList = await RequestApi<BaseResponse>(() => ClientApi.SendSurvayInfoSSIList(DocumentId, happyIndexData, primaryAnswersData, answersData, 4), null, false, 3);

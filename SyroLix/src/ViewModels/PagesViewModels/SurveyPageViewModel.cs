@@ -1,4 +1,5 @@
 using SyroLix.Common.RxHelpers;
+using SyroLix.Helpers;
 using SyroLix.Models;
 using SyroLix.Rest;
 using SyroLix.Rest.Api;
@@ -192,9 +193,9 @@ namespace SyroLix.ViewModels.PagesViewModels
                 {
                     foreach (var a in q.Answers)
                     {
-                        // Each follow-up answer becomes "answerId,1 or 0,text|". A comma or bar
-                        // typed by the user is sent as ";" or "/", so it can't split this format.
-                        answersData += $"{a.AnswerId},{(a.IsChecked ? "1" : "0")},{a.TextValue?.Replace(',', ';').Replace('|', '/')}|";
+                        // Each follow-up answer becomes "answerId,1 or 0,text|". The text goes
+                        // through ToSurveyRecordText, so a typed comma or bar can't split it.
+                        answersData += $"{a.AnswerId},{(a.IsChecked ? "1" : "0")},{a.TextValue.ToSurveyRecordText()}|";
                     }
                 }
             }

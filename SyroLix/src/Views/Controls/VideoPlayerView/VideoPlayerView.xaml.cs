@@ -108,7 +108,8 @@ namespace SyroLix.Views.Controls.VideoPlayerView
 
         /// <summary>
         /// LibVLC raises this off the UI thread, so label and button changes, and the Pause and Play
-        /// calls, are marshalled to the main thread. An unknown length (0 or less) skips buffering handling entirely.
+        /// calls, are marshalled to the main thread. An unknown length (0 or less) skips buffering
+        /// handling entirely.
         /// </summary>
         void MediaPlayer_Buffering(System.Object sender, LibVLCSharp.Shared.MediaPlayerBufferingEventArgs e)
         {
